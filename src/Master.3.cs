@@ -1,0 +1,220 @@
+using System;
+using System.Web;
+using System.Net.Mail;
+using System.Linq;
+
+
+namespace telraria
+{
+    public partial class Master
+    {
+        public bool savegpscoordinates(string id, string gpsn, string gpse)
+        {
+
+
+            DataFenberaDataContext context = new DataFenberaDataContext();
+
+            // The finally disposes the context on every return path, including after
+            // SubmitChanges.
+            try
+            {
+
+                var expiring = from t in context.GPS_STATUS where t.IDNumber == id && t.GpsN == gpsn && t.GpsE == gpse select new { t.IDNumber, t.GpsN, t.GpsE };
+                var reins1 = from t in context.GPS_STATUS where t.GpsN == gpsn && t.GpsE == gpse select new { t.GpsN, t.GpsE };
+
+                if (reins1.Count() > 0)
+                {
+                    // A point already on record counts as saved only when exactly one row pairs it
+                    // with this ID; a point held by another ID gives false.
+                    if (expiring.Count() == 1)
+                    {
+                        return true;
+                    }
+                    else
+                    {
+                        return false;
+                    }
+
+
+                }
+                else
+                {
+
+                    // A point not yet on record is inserted for this ID, so each point is tied to
+                    // the first ID that saved it.
+                    if (expiring.Count() == 0)
+                    {
+                        GPS_STATUS gss = new GPS_STATUS();
+                        gss.IDNumber = id;
+                        gss.GpsN = gpsn;
+                        gss.GpsE = gpse;
+                        context.GPS_STATUS.InsertOnSubmit(gss);
+                        context.SubmitChanges();
+                        return true;
+                    }
+                    else
+                    {
+                        return false;
+                    }
+
+                }
+
+            }
+            finally { context.Dispose(); }
+        }
+
+
+        public string getidfromcoordinates(string gpsn, string gpse)
+        {
+
+
+            DataFenberaDataContext context = new DataFenberaDataContext();
+
+
+            var expiring = from t in context.GPS_STATUS where t.GpsN == gpsn && t.GpsE == gpse select new { t.IDNumber, t.GpsN, t.GpsE };
+
+            // Returns the ID of the first matching row, or "" when no row holds this point.
+            foreach (var item in expiring)
+            {
+                return item.IDNumber;
+            }
+
+            return "";
+        }
+
+
+        /// <summary>
+        /// True shows "Concluded", false shows "Pending".
+        /// </summary>
+        public string AgriCompStatusValue(bool b)
+        {
+            if (b == true)
+            {
+                return "Concluded";
+            }
+            else if (b == false)
+            {
+                return "Pending";
+            }
+            else
+            {
+                return "";
+            }
+        }
+
+
+        public string boolvalue(bool value)
+        {
+
+            if (value == true)
+            {
+                return "Yes";
+            }
+            else 
+            {
+                return "No";
+            }
+
+        }
+
+
+
+        // get price per trees
+        public double GetTreesPrice(string id, string task)
+        
+        {
+            
+            DataFenberaDataContext context = new DataFenberaDataContext();
+            var treesqueries = from thetree in context.COMP_TREEs 
+                                   where thetree.IDnumber == id
+                                   select new { Treename = thetree.Tree, thetree.Number, thetree.ProjectTask };
+            
+             // An empty task totals every tree recorded for the ID, whatever its project task.
+             if(task != "")
+                 
+            
+            {
+                treesqueries = from thetree in context.COMP_TREEs
+                        where thetree.IDnumber == id && thetree.ProjectTask == task
+                        select new { Treename = thetree.Tree, thetree.Number, thetree.ProjectTask };
+            }
+            
+            double total = 0.0;
+            foreach (var item in treesqueries)
+            {
+
+                // Each row adds Number times its rate, e.g. 3 trees at rate 150 add 450.
+                double price = Convert.ToInt32(getTreePrice(item.Treename));
+                double amount = item.Number * price;
+                total = total + amount;
+
+            }
+          
+            return total;
+
+
+            
+        }
+
+        // get the price of the fields : crop dimension * cost per cropdimen
+        public double GetFieldsPrice(string id, string task)
+        { 
+        
+            DataFenberaDataContext context = new DataFenberaDataContext();
+            var fieldsqueries = from thefield in context.COMP_FIELDs
+                                where thefield.IDnumber == id
+                                select new  { dime = thefield.Dimension, thefield.FieldCode};
+
+              // An empty task totals every field recorded for the ID, whatever its project task.
+              if (task != "")
+              
+              {
+                  fieldsqueries = from thefield in context.COMP_FIELDs where thefield.IDnumber == id && thefield.ProjectTask == task
+                              select new { dime = thefield.Dimension, thefield.FieldCode};
+            
+              }
+            
+            double total = 0.0;
+
+            foreach (var thedimeforfield in fieldsqueries)
+            {
+                
+
+            // now get which crops are there in the field
+
+            var cropsfromthefield = from Lecrop in context.COMP_CROPs
+                                    where Lecrop.FieldCode == thedimeforfield.FieldCode
+                                    select new { cr = Lecrop.Crop };
+
+            foreach (var item in cropsfromthefield)
+            {
+                // get the price of each crop and multiply it by the dimension calculated before
+                int cropperunit = Convert.ToInt32(getCropPrice(item.cr));
+                // Every crop in a field adds the whole field dimension times its rate, e.g.
+                // dimension 0.5 with crops rated 100 and 200 adds 50 + 100 = 150.
+                double amount = thedimeforfield.dime * cropperunit;
+                total = total + amount;
+            
+            }
+
+            }
+
+            return total;
+           
+        }
+
+        public string getCropPrice(string croptype)
+        {
+            DataFenberaDataContext context = new DataFenberaDataContext();
+            var query = from p in context.CROPs
+                        where p.Name == croptype
+                        select p.Rate;
+            // First throws InvalidOperationException when no CROPs row has this name, and that
+            // exception reaches GetFieldsPrice.
+            string price =  query.First().ToString();
+            return price;
+
+        }
+
+    }
+}

@@ -1,0 +1,17 @@
+namespace telraria
+{
+    public partial class View
+    {
+        protected global::System.Web.UI.WebControls.Table tbldoanload;
+
+        protected global::System.Web.UI.WebControls.Button cmddownload;
+
+        protected global::System.Web.UI.WebControls.Label lbldowanload;
+
+        protected global::System.Web.UI.WebControls.TextBox txtId;
+
+        protected global::System.Web.UI.WebControls.Label lblView;
+
+        protected global::System.Web.UI.WebControls.LinkButton udpdateGPSstaus;
+    }
+}
