@@ -94,8 +94,8 @@ namespace telraria
                 doc.Open();
 
                 //custom fonts
-                var boldFont = new Font(Font.FontFamily.UNDEFINED, 12, 1);
-                var italicFont = new Font(Font.FontFamily.UNDEFINED, 12, 2);
+                var boldFont = new Font(Font.UNDEFINED, 12, 1);
+                var italicFont = new Font(Font.UNDEFINED, 12, 2);
 
 
 

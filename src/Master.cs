@@ -7,7 +7,7 @@ using System.Web;
 
 namespace telraria
 {
-    public class Master
+    public partial class Master
     {
         private bool compstatus;
 

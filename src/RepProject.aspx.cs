@@ -6,6 +6,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
+using System.Linq;
 
 using System.Data.Linq;
 
@@ -34,6 +35,93 @@ namespace telraria
 
         protected void btnsearch_Click(object sender, EventArgs e)
         {
+        }
+
+        private void dynatable(string project)
+        {
+            lblView.Text = "";
+            DataFenberaDataContext dbclaimer = new DataFenberaDataContext();
+
+            var per = from person in dbclaimer.HHCLAIMERs
+                      where person.COMP_TREEs.Any(t => t.ProjectTask == project) || person.COMP_FIELDs.Any(f => f.ProjectTask == project)
+                      select new { person.HHFirstName, person.HHMiddleName, person.HHFamName, person.IDnumber };
+
+            if (per.Count() > 0)
+            {
+                lblView.Text = "<b><u>" + HttpUtility.HtmlEncode(project.ToUpper()) + "</u></b><br /><br />";
+                HtmlTable htmlTable = new HtmlTable();
+                double rate = 0;
+                if (txtrate.Text != "")
+                {
+                    rate = Convert.ToDouble(txtrate.Text);
+                }
+                double total = 0;
+                //header
+                HtmlTableRow htmlRow_header = new HtmlTableRow();
+                htmlRow_header.Align = "center";
+                htmlRow_header.BgColor = "#D1DDF1";
+                htmlRow_header.Style.Add("font-weight", "bold");
+                addcell(htmlRow_header, "FULL NAME");
+                addcell(htmlRow_header, "ID NUMBER");
+                addcell(htmlRow_header, "COMPENSATION");
+                if (rate != 0)
+                {
+                    addcell(htmlRow_header, "USD");
+                }
+                htmlTable.Controls.Add(htmlRow_header);
+                Master m = new Master();
+
+                foreach (var p in per)
+                {
+                    double tree_and_fields_price = m.GetTreesPrice(p.IDnumber, project) + m.GetFieldsPrice(p.IDnumber, project);
+                    total = total + tree_and_fields_price;
+
+                    HtmlTableRow htmlRow = new HtmlTableRow();
+                    htmlRow.Align = "left";
+                    addcell(htmlRow, p.HHFirstName + " " + p.HHMiddleName + " " + p.HHFamName);
+                    addcell(htmlRow, p.IDnumber);
+                    addcell(htmlRow, tree_and_fields_price + "FC").Align = "center";
+                    if (rate != 0)
+                    {
+                        addcell(htmlRow, Math.Round(tree_and_fields_price / rate, 2) + "$").Align = "center";
+                    }
+                    //more details
+                    LinkButton lnkEmployeeWhole = new LinkButton();
+                    lnkEmployeeWhole.ID = "id" + p.IDnumber;
+                    lnkEmployeeWhole.Text = "more details";
+                    lnkEmployeeWhole.CommandArgument = p.IDnumber + "|" + project;
+                    lnkEmployeeWhole.Command += new CommandEventHandler(lnkEmployeeWhole_Click);
+                    addcell(htmlRow, "").Controls.Add(lnkEmployeeWhole);
+                    htmlTable.Controls.Add(htmlRow);
+                }
+                HtmlTableRow htmlRow_footer = new HtmlTableRow();
+                htmlRow_footer.Align = "center";
+                htmlRow_footer.BgColor = "#D1DDF1";
+                htmlRow_footer.Style.Add("font-weight", "bold");
+                HtmlTableCell htmlcell_total = addcell(htmlRow_footer, "TOTAL:");
+                htmlcell_total.Align = "right";
+                htmlcell_total.ColSpan = 2;
+                addcell(htmlRow_footer, total + "FC");
+                if (rate != 0)
+                {
+                    addcell(htmlRow_footer, Math.Round(total / rate, 2) + "$");
+                }
+                htmlTable.Controls.Add(htmlRow_footer);
+
+                pnlDynamic.Controls.Add(htmlTable);
+            }
+            else
+            {
+                lblView.Text = "No record found";
+            }
+        }
+
+        private HtmlTableCell addcell(HtmlTableRow row, string text)
+        {
+            HtmlTableCell cell = new HtmlTableCell();
+            cell.InnerText = text;
+            row.Controls.Add(cell);
+            return cell;
         }
 
         protected void lnkEmployeeWhole_Click(object sender, CommandEventArgs e)
