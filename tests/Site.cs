@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Web;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -13,7 +12,9 @@ using Xunit;
 namespace telraria.Tests
 {
     // A browser session against the site that tests/run.sh starts: cookies, redirects and
-    // the ASP.NET form a page holds (its hidden state fields included).
+    // the ASP.NET form a page holds (its hidden state fields included). Tests stay clear of
+    // System.Web in their own process: once it is loaded there, Mono no longer reads the test
+    // assembly's connection string, and Master's data context fails.
     public class Site
     {
         public static string Url = "http://127.0.0.1:8080/";
@@ -118,7 +119,7 @@ namespace telraria.Tests
             foreach (Match m in Regex.Matches(html, "<textarea\\b([^>]*)>(.*?)</textarea>", RegexOptions.IgnoreCase | RegexOptions.Singleline))
             {
                 string name = Attr(m.Groups[1].Value, "name");
-                if (name != null) form[name] = HttpUtility.HtmlDecode(m.Groups[2].Value.TrimStart('\r', '\n'));
+                if (name != null) form[name] = WebUtility.HtmlDecode(m.Groups[2].Value.TrimStart('\r', '\n'));
             }
             if (overlay != null) foreach (var f in overlay) form[f.Key] = f.Value;
             return form;
@@ -133,12 +134,12 @@ namespace telraria.Tests
         static string Attr(string tag, string name)
         {
             Match m = Regex.Match(tag, "\\b" + name + "=\"([^\"]*)\"", RegexOptions.IgnoreCase);
-            return m.Success ? HttpUtility.HtmlDecode(m.Groups[1].Value) : null;
+            return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
         }
 
         static string Encode(Dictionary<string, string> form)
         {
-            return string.Join("&", form.Select(f => HttpUtility.UrlEncode(f.Key) + "=" + HttpUtility.UrlEncode(f.Value)));
+            return string.Join("&", form.Select(f => WebUtility.UrlEncode(f.Key) + "=" + WebUtility.UrlEncode(f.Value)));
         }
     }
 }
