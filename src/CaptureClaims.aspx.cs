@@ -106,7 +106,7 @@ namespace telraria
                     Button1.Visible = true;
                     hhn = m.GetHHnumber(idtxt.Text);
                     lblInfoto.Text = "";
-                    string imaganame = Server.MapPath("~\\Photos\\" + hhn + "_thumb.jpg");
+                    string imaganame = Server.MapPath("~/Photos/" + hhn + "_thumb.jpg");
                     if (System.IO.File.Exists(imaganame))
                     {
                         lblInfoto.Text += "<br/>";
