@@ -102,7 +102,7 @@ namespace telraria
                 //Write heading blah blah
 
                 //logo
-                iTextSharp.text.Image jpg = iTextSharp.text.Image.GetInstance(HttpContext.Current.Server.MapPath("~\\fenbera.jpg"));
+                iTextSharp.text.Image jpg = iTextSharp.text.Image.GetInstance(HttpContext.Current.Server.MapPath("~/fenbera.jpg"));
                 jpg.ScaleAbsolute(100f, 44f);
                 jpg.Alignment = Element.ALIGN_CENTER;
                 doc.Add(jpg);
@@ -167,7 +167,7 @@ namespace telraria
                     // under ~/Photos. Any other value prints the PHOTO placeholder.
                     if (i.photo == "1")
                     {
-                        iTextSharp.text.Image plot = iTextSharp.text.Image.GetInstance(HttpContext.Current.Server.MapPath("~\\Photos\\" + i.HHNumber + "_thumb.jpg"));
+                        iTextSharp.text.Image plot = iTextSharp.text.Image.GetInstance(HttpContext.Current.Server.MapPath("~/Photos/" + i.HHNumber + "_thumb.jpg"));
                         plot.Alignment = Element.ALIGN_CENTER;
                         cellpic.AddElement(plot);
                     }
