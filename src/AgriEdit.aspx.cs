@@ -218,7 +218,7 @@ namespace telraria
                 string hhnumber = m.GetHHnumber(id);
 
                 //photo folder
-                string webpath = Server.MapPath("~\\Photos\\");
+                string webpath = Server.MapPath("~/Photos/");
 
                 //original photo file path
                 string originalfilepath = webpath + hhnumber + ".jpg";
@@ -335,7 +335,7 @@ namespace telraria
                 lbladd.Text = "Browse photo";
                 lblInfoto.Text = "<br/>Household Head: <b>" + m.GetHHHead(hhnumber) + "</b>";
 
-                string imgurl = Server.MapPath("~\\Photos\\" + hhnumber + "_thumb.jpg");
+                string imgurl = Server.MapPath("~/Photos/" + hhnumber + "_thumb.jpg");
 
                 if (File.Exists(imgurl))
                 {
