@@ -49,7 +49,7 @@ namespace telraria
             string hhnum = m.GetHHnumber(id);
             lbllog.Text = "";
             //delete household photos (if any)
-            string photoFolder = Server.MapPath(@"~\Photos\");
+            string photoFolder = Server.MapPath("~/Photos/");
             string photopath = photoFolder + hhnum + ".jpg";
             string thumbpath = photoFolder + hhnum + "_thumb.jpg";
             if (System.IO.File.Exists(photopath))
@@ -215,7 +215,7 @@ namespace telraria
             }
 
             //last of all -- delete all photos
-            DirectoryInfo directory = new DirectoryInfo(HttpContext.Current.Server.MapPath(@"~\Photos\"));
+            DirectoryInfo directory = new DirectoryInfo(HttpContext.Current.Server.MapPath("~/Photos/"));
             foreach (FileInfo file in directory.GetFiles()) { file.Delete(); lbllog.Text += file + " deleted<br/>"; };
             foreach (DirectoryInfo subDirectory in directory.GetDirectories()) { subDirectory.Delete(true); lbllog.Text += "dir.Delete(true)<br/>"; }
 
