@@ -9,6 +9,6 @@ dotnet build src/telraria.csproj -v q -nologo
 dotnet build stubs/SqlServer -v q -nologo
 trap 'kill $(jobs -p) 2>/dev/null' EXIT
 dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll 1433 "$DATA" &
-MONO_IOMAP=all fastcgi-mono-server4 /applications=/:"$PWD/src" /socket=tcp:127.0.0.1:9000 &
+fastcgi-mono-server4 /applications=/:"$PWD/src" /socket=tcp:127.0.0.1:9000 &
 nginx -p "$PWD" -c conf/nginx.conf &
 wait

@@ -13,7 +13,7 @@ for i in $(seq 1 90); do
   sleep 2
 done
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
-MONO_IOMAP=all mono "$runner" tests/bin/Debug/net48/telraria.Tests.dll -noshadow -xml run/test-results.xml
+mono "$runner" tests/bin/Debug/net48/telraria.Tests.dll -noshadow -xml run/test-results.xml
 python3 - <<'PY'
 import sys, xml.etree.ElementTree as ET
 a = ET.parse('run/test-results.xml').getroot().find('assembly')
