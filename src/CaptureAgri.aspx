@@ -90,23 +90,5 @@
     <script type="text/javascript">
         fillList(document.getElementById('DropDownVillage'), 'jsvill');
         fillList(document.getElementById('DropDownInterviewer'), 'jsint');
-
-        // Asks the page method CheckId whether the ID or household number is already in the database.
-        function checkId() {
-            var args = document.getElementById('txtid').value + '|' + document.getElementById('txthhnumber').value;
-            var req = new XMLHttpRequest();
-            req.open('POST', 'CaptureAgri.aspx/CheckId', true);
-            req.setRequestHeader('Content-Type', 'application/json; charset=utf-8');
-            req.onreadystatechange = function () {
-                if (req.readyState != 4 || req.status != 200) return;
-                var r = JSON.parse(req.responseText).d;
-                var text = '';
-                if (r == 'both') text = 'The ID number and the household number already exist in the database';
-                if (r == 'id') text = 'The ID number already exists in the database';
-                if (r == 'hh') text = 'The household number already exists in the database';
-                document.getElementById('idwarning').innerHTML = text;
-            };
-            req.send(JSON.stringify({ args: args }));
-        }
     </script>
 </asp:Content>

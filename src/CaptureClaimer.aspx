@@ -57,39 +57,9 @@
         <asp:Label ID="Label1" runat="server" />
     </asp:Panel>
 
+    <script type="text/javascript" src="rows.js"></script>
     <script type="text/javascript">
-        // Fills a list from the "|"-separated names the page puts in a hidden box; the first
-        // name is the prompt and posts nothing.
-        function fillList(selectId, boxId) {
-            var names = document.getElementById(boxId).value.split('|');
-            var list = document.getElementById(selectId);
-            for (var i = 0; i < names.length; i++) {
-                if (names[i] == '') continue;
-                var o = document.createElement('option');
-                o.text = names[i];
-                o.value = i == 0 ? '' : names[i];
-                list.appendChild(o);
-            }
-        }
-        fillList('DropDownVillage', '<%= jsvill.ClientID %>');
-        fillList('DropDownInterviewer', '<%= jsint.ClientID %>');
-
-        // Asks the page method CheckId whether the ID or household number is already in the database.
-        function checkId() {
-            var args = document.getElementById('txtid').value + '|' + document.getElementById('txthhnumber').value;
-            var req = new XMLHttpRequest();
-            req.open('POST', 'CaptureClaimer.aspx/CheckId', true);
-            req.setRequestHeader('Content-Type', 'application/json; charset=utf-8');
-            req.onreadystatechange = function () {
-                if (req.readyState != 4 || req.status != 200) return;
-                var r = JSON.parse(req.responseText).d;
-                var text = '';
-                if (r == 'both') text = 'The ID number and the household number already exist in the database';
-                if (r == 'id') text = 'The ID number already exists in the database';
-                if (r == 'hh') text = 'The household number already exists in the database';
-                document.getElementById('idwarning').innerHTML = text;
-            };
-            req.send(JSON.stringify({ args: args }));
-        }
+        fillList(document.getElementById('DropDownVillage'), '<%= jsvill.ClientID %>');
+        fillList(document.getElementById('DropDownInterviewer'), '<%= jsint.ClientID %>');
     </script>
 </asp:Content>

@@ -3,6 +3,7 @@
 // each column as one comma-separated list, a row's values at the same place in every list.
 // The choices come from the "|"-separated names the page puts in its hidden boxes (ids jstree,
 // jstproj, jsown, jsproj, jscrop); the first name is the prompt and posts 0 ("none").
+// CheckId warnings and the lists of CaptureClaimer come from here too.
 // A page holds a table with id "treerows" and/or "fieldrows" (a header row first) and loads
 // this script after it; each table starts with one row.
 
@@ -93,3 +94,21 @@ function addFieldRow() {
 
 if (document.getElementById('treerows')) addTreeRow();
 if (document.getElementById('fieldrows')) addFieldRow();
+
+// Asks the page method CheckId whether the ID or household number is already in the database.
+function checkId() {
+    var args = document.getElementById('txtid').value + '|' + document.getElementById('txthhnumber').value;
+    var req = new XMLHttpRequest();
+    req.open('POST', location.pathname + '/CheckId', true);
+    req.setRequestHeader('Content-Type', 'application/json; charset=utf-8');
+    req.onreadystatechange = function () {
+        if (req.readyState != 4 || req.status != 200) return;
+        var r = JSON.parse(req.responseText).d;
+        var text = '';
+        if (r == 'both') text = 'The ID number and the household number already exist in the database';
+        if (r == 'id') text = 'The ID number already exists in the database';
+        if (r == 'hh') text = 'The household number already exists in the database';
+        document.getElementById('idwarning').innerHTML = text;
+    };
+    req.send(JSON.stringify({ args: args }));
+}

@@ -69,7 +69,7 @@ namespace telraria.Tests
         {
             DataTests.NewClaimant("TB2-I2", "TB2-H2");
             Site site = Site.Login("clerk", "clerk2026");
-            Assert.Contains("CaptureAgri.aspx/CheckId", site.Get("CaptureAgri.aspx"));
+            Assert.Contains("onchange=\"checkId()\"", site.Get("CaptureAgri.aspx"));
             Assert.Contains("\"d\":\"both\"", site.PageMethod("CaptureAgri.aspx", "CheckId", "{\"args\":\"TB2-I2|TB2-H2\"}"));
             Assert.Contains("\"d\":\"id\"", site.PageMethod("CaptureAgri.aspx", "CheckId", "{\"args\":\"TB2-I2|TB2-new\"}"));
             Assert.Contains("\"d\":\"hh\"", site.PageMethod("CaptureAgri.aspx", "CheckId", "{\"args\":\"TB2-new|TB2-H2\"}"));
