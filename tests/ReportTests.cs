@@ -12,7 +12,6 @@ namespace telraria.Tests
     static class E
     {
         public static readonly string Run = Guid.NewGuid().ToString("N").Substring(0, 4);
-        public static readonly string Photos = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../src/Photos"));
 
         // A claimant of household "EH" + id in the given village (added when missing): 2 trees of
         // the first tree kind under treeTask and a field of dimension 2 with the first crop under
@@ -177,7 +176,7 @@ namespace telraria.Tests
             string id = "EK" + E.Run, keep = "EL" + E.Run;
             E.Claimant(id, "EZ" + E.Run, null, null, null, null);
             E.Claimant(keep, "EZ" + E.Run, null, null, null, null);
-            string photo = Path.Combine(E.Photos, "EH" + id + ".jpg"), thumb = Path.Combine(E.Photos, "EH" + id + "_thumb.jpg");
+            string photo = PhotoCaptureTests.Photo("EH" + id + ".jpg"), thumb = PhotoCaptureTests.Photo("EH" + id + "_thumb.jpg");
             File.WriteAllBytes(photo, new byte[] { 1 });
             File.WriteAllBytes(thumb, new byte[] { 1 });
             Site site = Site.Login("admin", "admin2026");
@@ -204,7 +203,7 @@ namespace telraria.Tests
             var households = saved.HOUSEHOLDs.ToList(); var claimers = saved.HHCLAIMERs.ToList();
             var trees = saved.COMP_TREEs.ToList(); var fields = saved.COMP_FIELDs.ToList();
             var crops = saved.COMP_CROPs.ToList(); var infos = saved.FURTHER_INFOs.ToList();
-            var photos = Directory.GetFiles(E.Photos).ToDictionary(f => f, File.ReadAllBytes);
+            var photos = Directory.GetFiles(PhotoCaptureTests.Photo("")).ToDictionary(f => f, File.ReadAllBytes);
             try
             {
                 Site site = Site.Login("admin", "admin2026");
@@ -213,7 +212,7 @@ namespace telraria.Tests
                 var db = Site.Db();
                 Assert.Equal(0, db.HHCLAIMERs.Count() + db.HOUSEHOLDs.Count() + db.COMP_TREEs.Count()
                     + db.COMP_FIELDs.Count() + db.COMP_CROPs.Count() + db.FURTHER_INFOs.Count());
-                Assert.Empty(Directory.GetFiles(E.Photos));
+                Assert.Empty(Directory.GetFiles(PhotoCaptureTests.Photo("")));
             }
             finally
             {

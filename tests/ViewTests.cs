@@ -129,8 +129,7 @@ namespace telraria.Tests
         {
             var c = new ViewClaimant("D-pdf", photo: true);
             // The household photo's thumbnail, as Confirmation.aspx would leave it.
-            string src = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "src");
-            System.IO.File.Copy(System.IO.Path.Combine(src, "default.jpg"), System.IO.Path.Combine(src, "Photos", "HD-pdf_thumb.jpg"), true);
+            System.IO.File.WriteAllBytes(PhotoCaptureTests.Photo("HD-pdf_thumb.jpg"), PhotoCaptureTests.Jpeg);
             Site site = Site.Login("officer", "officer2026");
             string html = Click(site, "View.aspx?id=D-pdf&proj=", site.Get("View.aspx?id=D-pdf&proj="), "cmddownload");
             string file = PdfLink(html);
