@@ -1,5 +1,5 @@
 -- KIBALIBASE: the tables the site's data classes map (dbo schema).
--- Plain T-SQL; no foreign keys, so household and ID renumbering is never blocked.
+-- Plain T-SQL; one foreign key: a claimant's GPS points follow its ID (renumbered and deleted with it).
 
 CREATE TABLE [dbo].[VILLAGES] (
     [Name] VARCHAR(50) NOT NULL PRIMARY KEY
@@ -93,7 +93,7 @@ CREATE TABLE [dbo].[FURTHER_INFO] (
 GO
 CREATE TABLE [dbo].[GPS_STATUS] (
     [Auto] INT IDENTITY(1,1) NOT NULL PRIMARY KEY,
-    [IDNumber] VARCHAR(50) NOT NULL,
+    [IDNumber] VARCHAR(50) NOT NULL REFERENCES [dbo].[HHCLAIMER] ([IDnumber]) ON DELETE CASCADE ON UPDATE CASCADE,
     [GpsN] VARCHAR(7) NULL,
     [GpsE] VARCHAR(7) NULL,
     [Status] BIT NULL

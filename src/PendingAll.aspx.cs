@@ -123,6 +123,13 @@ namespace telraria
                         tbr1.Controls.Add(thd1);
                         if (average != 0)
                             tbr1.Controls.Add(tl01);
+                        HtmlTableCell tmore1 = new HtmlTableCell();
+                        LinkButton lnkEmployeeWhole = new LinkButton();
+                        lnkEmployeeWhole.Text = "more details";
+                        lnkEmployeeWhole.CommandArgument = hhc.theid;
+                        lnkEmployeeWhole.Command += new CommandEventHandler(lnkEmployeeWhole_Click);
+                        tmore1.Controls.Add(lnkEmployeeWhole);
+                        tbr1.Controls.Add(tmore1);
                         tb.Controls.Add(tbr1);
                         if (count0 == 1) count0 = -1;
                     

@@ -152,6 +152,7 @@ namespace telraria.Tests
         public void GpsPointHeldByAnotherIdIsNotSavedAndIsReported()
         {
             DataTests.NewClaimant("TB2-I6", "TB2-H6");
+            DataTests.NewClaimant("TB2-other", "TB2-Hother");
             var db = Site.Db();
             db.GPS_STATUS.InsertOnSubmit(new GPS_STATUS { IDNumber = "TB2-other", GpsN = "B2gN", GpsE = "B2gE" });
             db.SubmitChanges();

@@ -43,6 +43,7 @@ namespace telraria.Tests
         [Fact]
         public void GpsPointBelongsToTheFirstIdThatSavesIt()
         {
+            NewClaimant("T-gps1", "T-H-gps1");
             Master m = new Master();
             Assert.True(m.savegpscoordinates("T-gps1", "T11", "T12"));
             Assert.True(m.savegpscoordinates("T-gps1", "T11", "T12"));

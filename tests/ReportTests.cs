@@ -176,6 +176,9 @@ namespace telraria.Tests
             string id = "EK" + E.Run, keep = "EL" + E.Run;
             E.Claimant(id, "EZ" + E.Run, null, null, null, null);
             E.Claimant(keep, "EZ" + E.Run, null, null, null, null);
+            var gps = Site.Db();
+            gps.GPS_STATUS.InsertAllOnSubmit(new[] { id, keep }.Select(x => new GPS_STATUS { IDNumber = x, GpsN = "EN" + E.Run, GpsE = "EE" + E.Run }));
+            gps.SubmitChanges();
             string photo = PhotoCaptureTests.Photo("EH" + id + ".jpg"), thumb = PhotoCaptureTests.Photo("EH" + id + "_thumb.jpg");
             File.WriteAllBytes(photo, new byte[] { 1 });
             File.WriteAllBytes(thumb, new byte[] { 1 });
@@ -188,8 +191,8 @@ namespace telraria.Tests
             var db = Site.Db();
             Assert.False(db.HHCLAIMERs.Any(c => c.IDnumber == id) || db.HOUSEHOLDs.Any(h => h.HHNumber == "EH" + id)
                 || db.COMP_TREEs.Any(t => t.IDnumber == id) || db.COMP_FIELDs.Any(f => f.IDnumber == id)
-                || db.COMP_CROPs.Any(c => c.IDnumber == id) || db.FURTHER_INFOs.Any(i => i.IDnumber == id));
-            Assert.True(db.HHCLAIMERs.Any(c => c.IDnumber == keep) && db.COMP_TREEs.Any(t => t.IDnumber == keep));
+                || db.COMP_CROPs.Any(c => c.IDnumber == id) || db.FURTHER_INFOs.Any(i => i.IDnumber == id) || db.GPS_STATUS.Any(g => g.IDNumber == id));
+            Assert.True(db.HHCLAIMERs.Any(c => c.IDnumber == keep) && db.COMP_TREEs.Any(t => t.IDnumber == keep) && db.GPS_STATUS.Any(g => g.IDNumber == keep));
         }
 
         // Wipes every claimant, so what the other tests hold (rows and photos) is kept aside and
@@ -203,6 +206,7 @@ namespace telraria.Tests
             var households = saved.HOUSEHOLDs.ToList(); var claimers = saved.HHCLAIMERs.ToList();
             var trees = saved.COMP_TREEs.ToList(); var fields = saved.COMP_FIELDs.ToList();
             var crops = saved.COMP_CROPs.ToList(); var infos = saved.FURTHER_INFOs.ToList();
+            var points = saved.GPS_STATUS.ToList();
             var photos = Directory.GetFiles(PhotoCaptureTests.Photo("")).ToDictionary(f => f, File.ReadAllBytes);
             try
             {
@@ -211,7 +215,7 @@ namespace telraria.Tests
                 Assert.Contains("trying to delete ALL in HOUSEHOLDs", html);
                 var db = Site.Db();
                 Assert.Equal(0, db.HHCLAIMERs.Count() + db.HOUSEHOLDs.Count() + db.COMP_TREEs.Count()
-                    + db.COMP_FIELDs.Count() + db.COMP_CROPs.Count() + db.FURTHER_INFOs.Count());
+                    + db.COMP_FIELDs.Count() + db.COMP_CROPs.Count() + db.FURTHER_INFOs.Count() + db.GPS_STATUS.Count());
                 Assert.Empty(Directory.GetFiles(PhotoCaptureTests.Photo("")));
             }
             finally
@@ -220,6 +224,8 @@ namespace telraria.Tests
                 back.HOUSEHOLDs.InsertAllOnSubmit(households); back.HHCLAIMERs.InsertAllOnSubmit(claimers);
                 back.COMP_TREEs.InsertAllOnSubmit(trees); back.COMP_FIELDs.InsertAllOnSubmit(fields);
                 back.COMP_CROPs.InsertAllOnSubmit(crops); back.FURTHER_INFOs.InsertAllOnSubmit(infos);
+                back.SubmitChanges();
+                back.GPS_STATUS.InsertAllOnSubmit(points);
                 back.SubmitChanges();
                 foreach (var f in photos) File.WriteAllBytes(f.Key, f.Value);
             }

@@ -253,12 +253,19 @@ namespace telraria.Tests
         {
             var c = new ViewClaimant("D-all1");
             new ViewClaimant("D-all2", concluded: true);
-            string html = Site.Login("clerk", "clerk2026").Get("PendingAll.aspx");
+            Site site = Site.Login("clerk", "clerk2026");
+            string html = site.Get("PendingAll.aspx");
             Assert.Contains("Pending compensation", html);
             // Here trees count at their full value.
             Assert.Matches("<td>D-all1</td>\\s*<td>[^<]+</td>\\s*<td align=\"center\">" + (c.FieldTotal + c.TreesGross) + "FC</td>", html);
             Assert.DoesNotContain("D-all2", html);
             Assert.Contains("TOTAL:", html);
+
+            // The row's "more details" link opens that claimant's View.
+            string target = Regex.Match(html, "<td>D-all1</td>.*?__doPostBack\\((?:'|&#39;)([^'&]+)", RegexOptions.Singleline).Groups[1].Value;
+            html = site.PostBack("PendingAll.aspx", html, None(), target, "");
+            Assert.EndsWith("/View.aspx?id=D-all1&proj=", site.LastUrl);
+            Assert.Contains("<td>Id Number:</td><td>D-all1</td>", html);
         }
 
         [Fact]

@@ -5,7 +5,7 @@ set -u
 cd "$(dirname "$0")/.."
 dotnet build tests/telraria.Tests.csproj -v q -nologo || exit 1
 mkdir -p run
-rm -f run/test.db src/Photos/T*.jpg
+rm -f run/test.db* src/Photos/T*.jpg
 DATA=run/test.db setsid bash start.sh > run/test-site.log 2>&1 &
 site=$!
 trap 'kill -- -$site 2>/dev/null' EXIT

@@ -38,6 +38,7 @@ class Store
         var c = new SqliteConnection("Data Source=" + File + ";Pooling=False;Default Timeout=30");
         c.Open();
         Exec(c, "PRAGMA busy_timeout=30000");
+        Exec(c, "PRAGMA foreign_keys=ON");
         return c;
     }
 
