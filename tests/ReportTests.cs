@@ -224,7 +224,6 @@ namespace telraria.Tests
                 back.HOUSEHOLDs.InsertAllOnSubmit(households); back.HHCLAIMERs.InsertAllOnSubmit(claimers);
                 back.COMP_TREEs.InsertAllOnSubmit(trees); back.COMP_FIELDs.InsertAllOnSubmit(fields);
                 back.COMP_CROPs.InsertAllOnSubmit(crops); back.FURTHER_INFOs.InsertAllOnSubmit(infos);
-                back.SubmitChanges();
                 back.GPS_STATUS.InsertAllOnSubmit(points);
                 back.SubmitChanges();
                 foreach (var f in photos) File.WriteAllBytes(f.Key, f.Value);
