@@ -1155,12 +1155,21 @@ namespace telraria
                 if (!m.isinHOUSEHOLD(txthhnumber.Text) && !m.isinHHCLAIMER(txtid.Text))
                 {
                     // Every Save method opens its own DataContext and calls SubmitChanges, so each
-                    // insert commits on its own. If a later step throws, the rows inserted before
-                    // it stay in the database.
+                    // insert commits on its own. So nothing is saved unless the date, every
+                    // productive count and every dimension can be read and each field row has its
+                    // crop row.
+                    DateTime date;
+                    int count;
+                    double dimension;
+                    if (!DateTime.TryParse(txtinterviewdate.Text, out date)
+                        || (!chkTrees.Checked && TreeDetails.Rows.Cast<GridViewRow>().Select(r => ((TextBox)r.FindControl("txtProductive")).Text).Any(t => t != "" && !int.TryParse(t, out count)))
+                        || (!chkFields.Checked && (CropDetails.Rows.Count < FieldDetails.Rows.Count || FieldDetails.Rows.Cast<GridViewRow>().Any(r => !double.TryParse(((TextBox)r.FindControl("txtDimension")).Text, out dimension)))))
+                    {
+                        Label1.Text = "Please enter the interview date, whole numbers of productive trees, a dimension for each field and a crop row for each field";
+                        return;
+                    }
                     Label1.Text = "Saving houseHold information, please wait...";
-                    // Convert.ToDateTime runs while the arguments are built, before SaveHousehold
-                    // starts, so an unreadable date stops the save before any row is written.
-                    SaveHousehold(DropDownVillage.SelectedValue, txthhnumber.Text, txthead.Text, Convert.ToDateTime(txtinterviewdate.Text));
+                    SaveHousehold(DropDownVillage.SelectedValue, txthhnumber.Text, txthead.Text, date);
                     SaveClaimer(txtid.Text, txtFirstName.Text, txtMidname.Text, txtFamname.Text, txthhnumber.Text, DropDownInterviewer.SelectedValue, CheckSupervisor.Checked, CheckChef.Checked);
                     //save trees here
                     if (!chkTrees.Checked)
@@ -1183,8 +1192,8 @@ namespace telraria
                                 String txtno = row.ItemArray[2] as string;
                                 if (txtno != "")
                                 {
-                                    // int.Parse throws on text that is not a whole number; empty
-                                    // text keeps 0, which SaveTree takes as no count.
+                                    // The count was checked to be a whole number before the save;
+                                    // empty text keeps 0, which SaveTree takes as no count.
                                     txtnum = int.Parse(txtno);
                                 }
                                 String txtgpsn = row.ItemArray[3] as string;
@@ -1265,8 +1274,7 @@ namespace telraria
 
                                 // Crop row u-1 holds the crops of field row u-1. With two field
                                 // rows, crop rows 0 and 1 are read and any further crop rows are
-                                // ignored, so the crop table needs at least as many rows as the
-                                // field table.
+                                // ignored; the save checked that each field row has its crop row.
                                 String crop1 = dtCurrCrops.Rows[u - 1].ItemArray[1] as string;
                                 String crop2 = dtCurrCrops.Rows[u - 1].ItemArray[2] as string;
                                 String crop3 = dtCurrCrops.Rows[u - 1].ItemArray[3] as string;
@@ -1288,7 +1296,7 @@ namespace telraria
                     Label1.Text = "HouseHold " + txthhnumber.Text + " saved";
                     // The confirmation page receives the household number and head name in the
                     // query string. Response.Redirect ends the request here.
-                    Response.Redirect("Confirmation.aspx?hhn=" + txthhnumber.Text + "&hhname=" + txthead.Text + "");
+                    Response.Redirect("Confirmation.aspx?hhn=" + HttpUtility.UrlEncode(txthhnumber.Text) + "&hhname=" + HttpUtility.UrlEncode(txthead.Text) + "");
                 }
                 else
                     if (m.isinHOUSEHOLD(txthhnumber.Text))

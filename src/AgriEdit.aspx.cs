@@ -226,16 +226,6 @@ namespace telraria
                 //thumbnail file path
                 string thumbfilepath = webpath + hhnumber + "_thumb.jpg";
 
-                if (System.IO.File.Exists(originalfilepath))
-                {
-                    System.IO.File.Delete(originalfilepath);
-                }
-
-                if (System.IO.File.Exists(thumbfilepath))
-                {
-                    System.IO.File.Delete(thumbfilepath);
-                }
-
                 using (DataFenberaDataContext db = new DataFenberaDataContext())
                 {
                     var crops = from x in db.COMP_CROPs
@@ -309,6 +299,17 @@ namespace telraria
                     try
                     {
                         db.SubmitChanges();
+
+                        //the photos go only once the records are gone
+                        if (System.IO.File.Exists(originalfilepath))
+                        {
+                            System.IO.File.Delete(originalfilepath);
+                        }
+
+                        if (System.IO.File.Exists(thumbfilepath))
+                        {
+                            System.IO.File.Delete(thumbfilepath);
+                        }
                     }
                     catch (Exception eh)
                     {
@@ -333,13 +334,13 @@ namespace telraria
                 string hhnumber = m.GetHHnumber(txtidphoto.Text);
                 lblInfoto.ForeColor = Color.Black;
                 lbladd.Text = "Browse photo";
-                lblInfoto.Text = "<br/>Household Head: <b>" + m.GetHHHead(hhnumber) + "</b>";
+                lblInfoto.Text = "<br/>Household Head: <b>" + HttpUtility.HtmlEncode(m.GetHHHead(hhnumber)) + "</b>";
 
                 string imgurl = Server.MapPath("~/Photos/" + hhnumber + "_thumb.jpg");
 
                 if (File.Exists(imgurl))
                 {
-                    lblcurrentphoto.Text = "<img src=\"Photos/" + hhnumber + "_thumb.jpg\" alt=\"[No photo]\" /><br/>Current Photo<br/>refresh page (F5) if not updated<br/><br/>";
+                    lblcurrentphoto.Text = "<img src=\"Photos/" + HttpUtility.HtmlAttributeEncode(hhnumber) + "_thumb.jpg\" alt=\"[No photo]\" /><br/>Current Photo<br/>refresh page (F5) if not updated<br/><br/>";
                 }
                 else
                 {
@@ -367,6 +368,7 @@ namespace telraria
 
             PhotoUploader pu = new PhotoUploader();
             pu.savephoto(lblphoto, fileUploader, hhnumber);
+            lblphoto.Visible = true;
 
             if (lblphoto.Text == "0")
             {
@@ -641,7 +643,10 @@ namespace telraria
                     {
                         db.SubmitChanges();
                     }
-                    catch (Exception) { }
+                    catch (Exception)
+                    {
+                        Response.Write("<script>alert('The tree could not be removed');</script>");
+                    }
 
                     this.disptrees();
                 }
@@ -897,7 +902,10 @@ namespace telraria
                     {
                         db.SubmitChanges();
                     }
-                    catch (Exception) { }
+                    catch (Exception)
+                    {
+                        Response.Write("<script>alert('The field could not be removed');</script>");
+                    }
 
                     this.dispfields();
                 }
@@ -946,7 +954,11 @@ namespace telraria
 
             village = Request["DropDownVillage"];
             hhhead = Request["txthead"];
-            date = Convert.ToDateTime(txtinterviewdate.Text);
+            if (!DateTime.TryParse(txtinterviewdate.Text, out date))
+            {
+                lblpersonalinfo.Text = "Please enter the interview date (mm/dd/yyyy)";
+                return;
+            }
 
             FirstName = Request["txtFirstName"];
             MiddeName = Request["txtMidname"];
@@ -1050,7 +1062,7 @@ namespace telraria
                         i.HHFirstName = FirstName;
                     }
 
-                    if (!i.HHMiddleName.Equals(MiddeName))
+                    if (i.HHMiddleName != MiddeName)
                     {
                         i.HHMiddleName = MiddeName;
                     }
@@ -1060,17 +1072,17 @@ namespace telraria
                         i.HHFamName = FamilyName;
                     }
 
-                    if (!i.Interviewer.Equals(Interviewer))
+                    if (i.Interviewer != Interviewer)
                     {
                         i.Interviewer = Interviewer;
                     }
 
-                    if (i.Supervised == !Supervisor && i.Supervised != null)
+                    if (i.Supervised != Supervisor)
                     {
                         i.Supervised = Supervisor;
                     }
 
-                    if (i.Chiefed == !Chief && i.Chiefed != null)
+                    if (i.Chiefed != Chief)
                     {
                         i.Chiefed = Chief;
                     }

@@ -105,7 +105,18 @@ namespace telraria
            string village = Request["DropDownVillage"];
            string hhn = Request["txthhnumber"];
            string hhhead = Request["txthead"];
-           DateTime hherview = Convert.ToDateTime(this.txtinterviewdate.Text);
+           DateTime hherview;
+           Master m = new Master();
+           // Nothing is saved unless the date and every tree and field row can be, since each row
+           // commits on its own.
+           if (!DateTime.TryParse(this.txtinterviewdate.Text, out hherview)
+               || (Request["notree"] == null && !m.PostedRowsValid(Request, true))
+               || (Request["nofield"] == null && !m.PostedRowsValid(Request, false)))
+           {
+               Label1.ForeColor = System.Drawing.Color.Red;
+               Label1.Text = "Please enter the interview date, a whole number of trees for each tree and a dimension for each field, without commas";
+               return;
+           }
            SaveHousehold(village, hhn, hhhead, hherview);
 
            string id = Request["txtid"];
@@ -168,7 +179,7 @@ namespace telraria
            if (Request["CheckUnresearched"] == null) { unres = false; }
            SaveAdditional(id, unres, loca, respcomm, fieldcomm);
 
-           Response.Redirect("Confirmation.aspx?hhn=" + hhn + "&hhname=" + hhhead);
+           Response.Redirect("Confirmation.aspx?hhn=" + HttpUtility.UrlEncode(hhn) + "&hhname=" + HttpUtility.UrlEncode(hhhead));
        }
         //////////////////GET JS STRINGS
        private string getJSvillages()

@@ -85,7 +85,21 @@ namespace telraria
             string village = Request["DropDownVillage"];
             string hhn = Request["txthhnumber"];
             string hhhead = Request["txthead"];
-            DateTime hherview =Convert.ToDateTime(this.txtinterviewdate.Text);
+            DateTime hherview;
+            if (!DateTime.TryParse(this.txtinterviewdate.Text, out hherview))
+            {
+                Label1.ForeColor = System.Drawing.Color.Red;
+                Label1.Text = "Please enter the interview date (mm/dd/yyyy)";
+                return;
+            }
+            // The photo is checked before anything is saved, so a refused photo leaves no rows behind.
+            string type = System.IO.Path.GetExtension(fileUploader.FileName).ToLower();
+            if (fileUploader.HasFile && (fileUploader.PostedFile.ContentLength >= 1024 * 1024 * 3 || (type != ".jpg" && type != ".jpeg")))
+            {
+                Label1.ForeColor = System.Drawing.Color.Red;
+                Label1.Text = "Only a jpg/jpeg photo smaller than 3MB can be saved";
+                return;
+            }
             SaveHousehold(village, hhn, hhhead, hherview);
 
             string id = Request["txtid"];

@@ -112,17 +112,17 @@ namespace telraria
                         lblInfoto.Text += "<br/>";
                         lblInfoto.Text += "<table>";
                         lblInfoto.Text += "<tr><td>";
-                        lblInfoto.Text += "<img src=\"Photos/" + hhn + "_thumb.jpg\" alt=\"[No photo]\" /><br/>";
+                        lblInfoto.Text += "<img src=\"Photos/" + HttpUtility.HtmlAttributeEncode(hhn) + "_thumb.jpg\" alt=\"[No photo]\" /><br/>";
                         lblInfoto.Text += "<td/><td>";
                         lblInfoto.Text += "<table>";
-                        lblInfoto.Text += "<tr><td>Household Number</td><td>:" + hhn + "</td><tr/>";
-                        lblInfoto.Text += "<tr><td>House hold head</td><td>:" + m.GetHHHead(hhn) + "</td><tr/>";
+                        lblInfoto.Text += "<tr><td>Household Number</td><td>:" + HttpUtility.HtmlEncode(hhn) + "</td><tr/>";
+                        lblInfoto.Text += "<tr><td>House hold head</td><td>:" + HttpUtility.HtmlEncode(m.GetHHHead(hhn)) + "</td><tr/>";
                         lblInfoto.Text += "<tr><td>Date of interview</td><td>:" + m.GetIntDate(hhn) + "</td><tr/>";
-                        lblInfoto.Text += "<tr><td>ID Number</td><td>:" + idtxt.Text + "</td><tr/>";
-                        lblInfoto.Text += "<tr><td>First Name</td><td>:" + m.GetFirstName(idtxt.Text) + "</td><tr/>";
-                        lblInfoto.Text += "<tr><td>Middle Name</td><td>:" + m.GetMiddleName(idtxt.Text) + "</td><tr/>";
-                        lblInfoto.Text += "<tr><td>Family Name</td><td>:" + m.GetFamilyName(idtxt.Text) + "</td><tr/>";
-                        lblInfoto.Text += "<tr><td>Interviewer</td><td>:" + m.GetInterviewer(idtxt.Text) + "</td><tr/>";
+                        lblInfoto.Text += "<tr><td>ID Number</td><td>:" + HttpUtility.HtmlEncode(idtxt.Text) + "</td><tr/>";
+                        lblInfoto.Text += "<tr><td>First Name</td><td>:" + HttpUtility.HtmlEncode(m.GetFirstName(idtxt.Text)) + "</td><tr/>";
+                        lblInfoto.Text += "<tr><td>Middle Name</td><td>:" + HttpUtility.HtmlEncode(m.GetMiddleName(idtxt.Text)) + "</td><tr/>";
+                        lblInfoto.Text += "<tr><td>Family Name</td><td>:" + HttpUtility.HtmlEncode(m.GetFamilyName(idtxt.Text)) + "</td><tr/>";
+                        lblInfoto.Text += "<tr><td>Interviewer</td><td>:" + HttpUtility.HtmlEncode(m.GetInterviewer(idtxt.Text)) + "</td><tr/>";
                         lblInfoto.Text += "<tr><td>Verified by Fieldwork Supervisor</td><td>:" + m.Supervised(idtxt.Text) + "</td><tr/>";
                         lblInfoto.Text += "<tr><td>Verified by Chef de village/Camp</td><td>:" + m.Chiefed(idtxt.Text) + "</td><tr/>";
                         lblInfoto.Text += "</table>";
@@ -155,6 +155,15 @@ namespace telraria
             {
                 string id = hiddenid.Text;
                 string extra = "";
+                // Nothing is saved unless every tree and field row can be, since each row commits
+                // on its own.
+                if ((Request["notree"] == null && !m.PostedRowsValid(Request, true))
+                    || (Request["nofield"] == null && !m.PostedRowsValid(Request, false)))
+                {
+                    lblpersonalinfo.ForeColor = Color.Red;
+                    lblpersonalinfo.Text = "Nothing saved: enter a whole number of trees for each tree and a dimension for each field, without commas";
+                    return;
+                }
 
                 if (Request["notree"] == null)
                 {
@@ -234,7 +243,7 @@ namespace telraria
                 }
                 SaveAdditional(id, unresearched, txtLocation, txtRespCom, txtFieldCom);
 
-                Response.Redirect("SuccessPage.aspx?w=" + extra);
+                Response.Redirect("SuccessPage.aspx?w=" + HttpUtility.UrlEncode(extra));
             }
             else
             {

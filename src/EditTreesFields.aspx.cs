@@ -83,6 +83,14 @@ namespace telraria
 
                 String notsaved = "";
 
+                // Nothing is saved unless every posted row can be, since each row commits on its own.
+                bool treerows = Request.QueryString["h"].Equals("f");
+                if ((treerows || Request.QueryString["h"].Equals("t")) && !m.PostedRowsValid(Request, treerows))
+                {
+                    Response.Write("<script>alert('Nothing saved: enter a whole number of trees for each tree and a dimension for each field, without commas');</script>");
+                    return;
+                }
+
                 ////////////////////////////////////////////
                 ///Saving trees
                 if (Request.QueryString["h"].Equals("f"))
@@ -155,7 +163,7 @@ namespace telraria
                 }
 
 
-                Response.Redirect("saved.aspx?w=" + notsaved);
+                Response.Redirect("saved.aspx?w=" + HttpUtility.UrlEncode(notsaved));
             }
             else
             {

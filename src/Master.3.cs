@@ -64,6 +64,24 @@ namespace telraria
         }
 
 
+        /// <summary>
+        /// True when every tree row (trees) or field row that rows.js posts can be saved: each
+        /// column holds one value a row, which a comma typed in a box breaks, each tree count is a
+        /// whole number and each field dimension a number. The capture pages ask before saving
+        /// anything, since each row commits on its own.
+        /// </summary>
+        public bool PostedRowsValid(HttpRequest request, bool trees)
+        {
+            string[] columns = trees ? new[] { "numtrees1", "trees1", "TgpsN1", "TgpsE1", "Tproject1" }
+                : new[] { "dimension1", "ownership1", "clast1", "FgpsN1", "FgpsE1", "Fproject1", "C1-1", "C2-1", "C3-1", "C4-1" };
+            string[] numbers = request[columns[0]].Split(',');
+            int count;
+            double dimension;
+            return columns.All(c => request[c].Split(',').Length == numbers.Length)
+                && numbers.All(n => trees ? int.TryParse(n, out count) : double.TryParse(n, out dimension));
+        }
+
+
         public string getidfromcoordinates(string gpsn, string gpse)
         {
 

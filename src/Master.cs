@@ -49,7 +49,8 @@ namespace telraria
         public void SetDropDownReloaded(DropDownList ddl, string FirstValue, System.Linq.IQueryable source)
         {
             // The choice is saved before Items.Clear, which drops it, and restored by value once
-            // the new items are in. It only lands if it equals "0" or a name in the new source.
+            // the new items are in. It only lands if it equals "0" or a name in the new source;
+            // otherwise the default entry stays chosen.
             string selectedValue = ddl.SelectedValue;
             ddl.DataSource = null;
             ddl.Items.Clear();
@@ -73,7 +74,8 @@ namespace telraria
 
             // Binding appends, so the default entry stays first.
             SetDropDown(ddl, source);
-            ddl.SelectedValue = selectedValue;
+            if (ddl.Items.FindByValue(selectedValue) != null)
+                ddl.SelectedValue = selectedValue;
         }
 
         public System.Linq.IQueryable GetVillagesForDropDown()

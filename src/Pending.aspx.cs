@@ -11,7 +11,8 @@ namespace telraria
 {
     public partial class Pending : System.Web.UI.Page
     {
-        static int pos=0;
+        // The position is kept in the page's view state, so each user browses on his own.
+        int pos { get { return ViewState["pos"] == null ? 0 : (int)ViewState["pos"]; } set { ViewState["pos"] = value; } }
         protected void Page_Load(object sender, EventArgs e)
         {
             // Response.Redirect ends the request by default, so nothing below runs for anonymous

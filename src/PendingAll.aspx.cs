@@ -37,6 +37,8 @@ namespace telraria
 
             
             lblView.Text = "";
+            // A postback builds the table again, so the earlier build is dropped first.
+            pnlDynamic.Controls.Clear();
             DataFenberaDataContext dbclaimer = new DataFenberaDataContext();
 
             // This is an inner join on HHNumber. A claimant with no matching household is left
@@ -125,6 +127,7 @@ namespace telraria
                             tbr1.Controls.Add(tl01);
                         HtmlTableCell tmore1 = new HtmlTableCell();
                         LinkButton lnkEmployeeWhole = new LinkButton();
+                        lnkEmployeeWhole.ID = "id" + hhc.theid;
                         lnkEmployeeWhole.Text = "more details";
                         lnkEmployeeWhole.CommandArgument = hhc.theid;
                         lnkEmployeeWhole.Command += new CommandEventHandler(lnkEmployeeWhole_Click);

@@ -102,16 +102,21 @@ namespace telraria
 
                     System.IO.FileStream newFile = new System.IO.FileStream(HttpContext.Current.Server.MapPath(NAME_AND_PATH_TO_SAVE_TO + "_temp.jpg"), System.IO.FileMode.Create);
                     newFile.Write(myData, 0, myData.Length);
-                    //Upload thumb
-                    ResizeImageAndUpload(newFile, NAME_AND_PATH_TO_SAVE_TO_THUMB, 200, 200);
+                    //Upload thumb, each image read from the start of the temp file
+                    newFile.Position = 0;
+                    bool saved = ResizeImageAndUpload(newFile, NAME_AND_PATH_TO_SAVE_TO_THUMB, 200, 200);
                     //Upload Large photo
-                    ResizeImageAndUpload(newFile, NAME_AND_PATH_TO_SAVE_TO, 768, 1024);
+                    newFile.Position = 0;
+                    saved = ResizeImageAndUpload(newFile, NAME_AND_PATH_TO_SAVE_TO, 768, 1024) && saved;
                     
                     newFile.Close();
                     //Delete temp file
                     System.IO.File.Delete(HttpContext.Current.Server.MapPath(NAME_AND_PATH_TO_SAVE_TO + "_temp.jpg"));
 
-                    if (isinHOUSEHOLD(Id)==true)
+                    //a file that cannot be read as an image is refused like any other non-jpg file
+                    if (!saved)
+                        lblInfo_.Text = "-2";
+                    else if (isinHOUSEHOLD(Id)==true)
                     {
                         DataFenberaDataContext db = new DataFenberaDataContext();
                       HOUSEHOLD hh = (from x in db.HOUSEHOLDs

@@ -15,7 +15,8 @@ namespace telraria
 {
     public class RepClaimerAll : System.Web.UI.Page
     {
-        static int pos;
+        // The position is kept in the page's view state, so each user browses on his own.
+        int pos { get { return ViewState["pos"] == null ? 0 : (int)ViewState["pos"]; } set { ViewState["pos"] = value; } }
         protected System.Web.UI.WebControls.Table tbldoanload;
         protected System.Web.UI.WebControls.Button cmddownload;
         protected System.Web.UI.WebControls.Label lbldowanload;

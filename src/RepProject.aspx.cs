@@ -53,7 +53,7 @@ namespace telraria
                 double rate = 0;
                 if (txtrate.Text != "")
                 {
-                    rate = Convert.ToDouble(txtrate.Text);
+                    double.TryParse(txtrate.Text, out rate);
                 }
                 double total = 0;
                 //header

@@ -86,7 +86,7 @@ namespace telraria
         {
             // Only the first comma-separated selection is shown, and it is appended to whatever
             // Label1 already holds.
-            string[] entries = Page.Request.Form["example-select"].Split(',');
+            string[] entries = (Page.Request.Form["example-select"] ?? "").Split(',');
             Label1.Text = Label1.Text + "* " + HttpUtility.HtmlEncode(entries[0]) + "<br/>";
         }
     }//end of class

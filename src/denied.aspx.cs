@@ -212,6 +212,7 @@ namespace telraria
             catch (Exception ex)
             {
                 lbllog.Text = ex.ToString();
+                return;
             }
 
             //last of all -- delete all photos
