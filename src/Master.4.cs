@@ -165,7 +165,7 @@ namespace telraria
 
                  where t.IDnumber == id
 
-                 select t.HHMiddleName).First().ToString();
+                 select t.HHMiddleName).First() ?? "";
 
 
             return data;
@@ -199,7 +199,7 @@ namespace telraria
 
                  where t.IDnumber == id
 
-                 select t.Interviewer).First().ToString();
+                 select t.Interviewer).First() ?? "";
 
 
             return data;

@@ -74,8 +74,7 @@ namespace telraria
 
             // Binding appends, so the default entry stays first.
             SetDropDown(ddl, source);
-            if (ddl.Items.FindByValue(selectedValue) != null)
-                ddl.SelectedValue = selectedValue;
+            ddl.SelectedValue = ddl.Items.FindByValue(selectedValue) != null ? selectedValue : "0";
         }
 
         public System.Linq.IQueryable GetVillagesForDropDown()

@@ -77,6 +77,21 @@ namespace telraria.Tests
         }
 
         [Fact]
+        public void MissingDateOrUnreadableCountSavesNothing()
+        {
+            Site site = Site.Login("clerk", "clerk2026");
+            string html = site.Get("CaptureAgri.aspx");
+            const string Refused = "Please enter the interview date, a whole number of trees for each tree and a dimension for each field, without commas";
+            var f = Household("TB2-H8", "TB2-I8");
+            f["nofield"] = "on";
+            f["trees1"] = Lookups.Trees[0]; f["numtrees1"] = "many"; f["TgpsN1"] = "B2lN"; f["TgpsE1"] = "B2lE"; f["Tproject1"] = "0";
+            Assert.Contains(Refused, site.PostBack("CaptureAgri.aspx", html, f, P + "Button1"));
+            f["numtrees1"] = "3"; f[P + "txtinterviewdate"] = "";
+            Assert.Contains(Refused, site.PostBack("CaptureAgri.aspx", html, f, P + "Button1"));
+            Assert.False(Site.Db().HOUSEHOLDs.Any(x => x.HHNumber == "TB2-H8") || Site.Db().HHCLAIMERs.Any(x => x.IDnumber == "TB2-I8"));
+        }
+
+        [Fact]
         public void NoTreesAndNoFieldsTicksSaveNoRows()
         {
             Site site = Site.Login("clerk", "clerk2026");
@@ -108,9 +123,15 @@ namespace telraria.Tests
         public void AddsTreesAndFieldsToClaimantWithNone()
         {
             DataTests.NewClaimant("TB2-I4", "TB2-H4");
+            var db = Site.Db();
+            db.HHCLAIMERs.Single(x => x.IDnumber == "TB2-I4").HHFirstName = "<i>Ana</i>";
+            db.HOUSEHOLDs.Single(x => x.HHNumber == "TB2-H4").InterviewDate = new DateTime(2026, 3, 14);
+            db.SubmitChanges();
+            System.IO.File.WriteAllBytes(PhotoCaptureTests.Photo("TB2-H4_thumb.jpg"), PhotoCaptureTests.Jpeg);
             Site site = Site.Login("clerk", "clerk2026");
             string html = Load(site, "TB2-I4");
             Assert.Contains("id=\"treerows\"", html);
+            Assert.Contains("<td>First Name</td><td>:&lt;i&gt;Ana&lt;/i&gt;</td>", html);
             string tree = Lookups.Trees[0], crop = Lookups.Crops[0], project = Lookups.Project, title = Lookups.Title;
             var f = new Dictionary<string, string> {
                 { "trees1", tree }, { "numtrees1", "4" }, { "TgpsN1", "B2eN" }, { "TgpsE1", "B2eE" }, { "Tproject1", project },
@@ -119,7 +140,7 @@ namespace telraria.Tests
             site.PostBack("CaptureClaims.aspx", html, f, P + "Button1");
 
             Assert.EndsWith("SuccessPage.aspx?w=", site.LastUrl);
-            var db = Site.Db();
+            db = Site.Db();
             COMP_TREE t = db.COMP_TREEs.Single(x => x.IDnumber == "TB2-I4");
             Assert.Equal(new object[] { tree, 4, "B2eN", "B2eE", project }, new object[] { t.Tree, t.Number, t.GpsN, t.GpsE, t.ProjectTask });
             COMP_FIELD fd = db.COMP_FIELDs.Single(x => x.IDnumber == "TB2-I4");
@@ -146,6 +167,26 @@ namespace telraria.Tests
             html = Load(site, "TB2-I5");
             Assert.Contains("This person already has trees/fields declared", html);
             Assert.DoesNotContain("id=\"treerows\"", html);
+        }
+
+        [Fact]
+        public void UnreadableRowsSaveNothing()
+        {
+            DataTests.NewClaimant("TB2-I9", "TB2-H9");
+            Site site = Site.Login("clerk", "clerk2026");
+            const string Refused = "enter a whole number of trees for each tree and a dimension for each field, without commas";
+            // A count that is no number, then a comma typed in a GPS box, which splits its column.
+            var f = new Dictionary<string, string> {
+                { "trees1", Lookups.Trees[0] }, { "numtrees1", "x" }, { "TgpsN1", "B2mN" }, { "TgpsE1", "B2mE" }, { "Tproject1", "0" }, { "nofield", "on" } };
+            Assert.Contains(Refused, site.PostBack("CaptureClaims.aspx", Load(site, "TB2-I9"), f, P + "Button1"));
+            f["numtrees1"] = "2"; f["TgpsN1"] = "B2,mN";
+            Assert.Contains(Refused, site.PostBack("CaptureClaims.aspx", Load(site, "TB2-I9"), f, P + "Button1"));
+            string url = "EditTreesFields.aspx?h=f&id=TB2-I9";
+            f["numtrees1"] = "x"; f["TgpsN1"] = "B2mN";
+            Assert.Contains(Refused, site.PostBack(url, site.Get(url), f, "Button1"));
+
+            var db = Site.Db();
+            Assert.False(db.COMP_TREEs.Any(x => x.IDnumber == "TB2-I9") || db.GPS_STATUS.Any(x => x.IDNumber == "TB2-I9") || db.FURTHER_INFOs.Any(x => x.IDnumber == "TB2-I9"));
         }
 
         [Fact]

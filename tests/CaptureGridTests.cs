@@ -84,6 +84,29 @@ namespace telraria.Tests
         }
 
         [Fact]
+        public void RowsThatCannotBeReadSaveNothing()
+        {
+            Site site = Site.Login("clerk", "clerk2026");
+            string html = site.Get("AgriCapture.aspx");
+            string twoFields = site.PostBack("AgriCapture.aspx", html, null, Name(html, "ButtonFieldAdd"));
+            const string Refused = "Please enter the interview date, whole numbers of productive trees, a dimension for each field and a crop row for each field";
+
+            // A productive count that is no whole number; an empty dimension; a field row without its crop row.
+            var f = Household(K + "G9", K + "I9");
+            f[P + "chkFields"] = "on"; f[Name(html, "txtProductive")] = "4.5";
+            Assert.Contains(Refused, site.PostBack("AgriCapture.aspx", html, f, P + "cmdsave"));
+            f = Household(K + "G9", K + "I9");
+            f[P + "chkTrees"] = "on"; f[Name(html, "txtDimension")] = "";
+            Assert.Contains(Refused, site.PostBack("AgriCapture.aspx", html, f, P + "cmdsave"));
+            f = Household(K + "G9", K + "I9");
+            f[P + "chkTrees"] = "on"; f[Name(twoFields, "txtDimension")] = "1"; f[Name(twoFields, "txtDimension", 1)] = "2";
+            Assert.Contains(Refused, site.PostBack("AgriCapture.aspx", twoFields, f, P + "cmdsave"));
+
+            var db = Site.Db();
+            Assert.False(db.HOUSEHOLDs.Any(h => h.HHNumber == K + "G9") || db.HHCLAIMERs.Any(c => c.IDnumber == K + "I9"));
+        }
+
+        [Fact]
         public void CropSlotOfNoneAddsNoCropRow()
         {
             Site site = Site.Login("clerk", "clerk2026");
@@ -148,8 +171,19 @@ namespace telraria.Tests
             html = site.PostFile(url, html, null, "ctl00$MainContent$cmdsavephoto", FileField, "head.png", Jpeg);
 
             Assert.Contains("Only jpg/jpeg File Type is supported", html);
+            // A .jpg that is no image is refused too.
+            Assert.Contains("Only jpg/jpeg File Type is supported", site.PostFile(url, html, null, "ctl00$MainContent$cmdsavephoto", FileField, "head.jpg", new byte[] { 1, 2, 3 }));
             Assert.False(File.Exists(Photo(K + "G6.jpg")));
             Assert.Null(Site.Db().HOUSEHOLDs.Single(h => h.HHNumber == K + "G6").PhotoPath);
+        }
+
+        static Dictionary<string, string> Claimer(string village, string interviewer)
+        {
+            return new Dictionary<string, string> {
+                { "DropDownVillage", village }, { "txthhnumber", K + "G7" }, { "txthead", "Head " + K + "G7" },
+                { "ctl00$MainContent$txtinterviewdate", "03/14/2026" }, { "txtid", K + "I7" }, { "txtFirstName", "Ana" },
+                { "txtMidname", "M" }, { "txtFamname", "Kabila" }, { "DropDownInterviewer", interviewer },
+                { "DropDownSupervisor", "Yes" }, { "DropDownChef", "No" } };
         }
 
         [Fact]
@@ -159,11 +193,15 @@ namespace telraria.Tests
             string html = site.Get("CaptureClaimer.aspx");
             var db = Site.Db();
             string village = db.VILLAGEs.OrderBy(v => v.Name).First().Name, interviewer = db.INTERVIEWERs.OrderBy(i => i.Name).First().Name;
-            var f = new Dictionary<string, string> {
-                { "DropDownVillage", village }, { "txthhnumber", K + "G7" }, { "txthead", "Head " + K + "G7" },
-                { "ctl00$MainContent$txtinterviewdate", "03/14/2026" }, { "txtid", K + "I7" }, { "txtFirstName", "Ana" },
-                { "txtMidname", "M" }, { "txtFamname", "Kabila" }, { "DropDownInterviewer", interviewer },
-                { "DropDownSupervisor", "Yes" }, { "DropDownChef", "No" } };
+            var f = Claimer(village, interviewer);
+
+            // A refused photo or a missing date saves nothing, so the corrected form saves once.
+            Assert.Contains("Only a jpg/jpeg photo smaller than 3MB can be saved", site.PostFile("CaptureClaimer.aspx", html, f, "ctl00$MainContent$serverbutton", FileField, "head.png", Jpeg));
+            f["ctl00$MainContent$txtinterviewdate"] = "";
+            Assert.Contains("Please enter the interview date (mm/dd/yyyy)", site.PostFile("CaptureClaimer.aspx", html, f, "ctl00$MainContent$serverbutton", FileField, "head.jpg", Jpeg));
+            Assert.False(Site.Db().HOUSEHOLDs.Any(x => x.HHNumber == K + "G7") || Site.Db().HHCLAIMERs.Any(x => x.IDnumber == K + "I7"));
+
+            f = Claimer(village, interviewer);
             site.PostFile("CaptureClaimer.aspx", html, f, "ctl00$MainContent$serverbutton", FileField, "head.jpg", Jpeg);
 
             Assert.EndsWith("/SuccessPage.aspx", site.LastUrl);

@@ -97,6 +97,7 @@ namespace telraria.Tests
             Assert.Equal("yes", Method(s, "IdinDB", id));
             Assert.Equal("no", Method(s, "IdinDB", id + "x"));
             Assert.Equal("no", Method(s, "HhinDB", hh + "x"));
+            Assert.Equal("", Method(new Site(), "Getfirstname", id));
             Assert.Equal(new[] { hh, "Head " + hh, "Durba", "03/05/2024", "Jean Ngoy", "Ann", "B", "Cole", "Yes", "No" },
                 new[] { "Gethhnum", "Gethhhead", "GetVillage", "GetIntDate", "GetInterviewer", "Getfirstname", "Getmiddlename", "Getfamilyname", "Supervised", "Chiefed" }
                     .Select(m => Method(s, m, id)));
@@ -113,9 +114,13 @@ namespace telraria.Tests
             string id = U("i"), hh = U("h"), newId = U("n");
             NewClaimant(id, hh);
             Add(id, "tfgi", Gps(), id + "-1");
+            var db = Site.Db();
+            db.HHCLAIMERs.Single(x => x.IDnumber == id).HHMiddleName = null;
+            db.SubmitChanges();
             Site s = Site.Login("clerk", "clerk2026");
 
             Assert.Equal("yes", Method(s, "HhinDB", hh));
+            Assert.Equal("", Method(s, "Getmiddlename", id));
             Assert.Equal(id, Method(s, "Getidnum", hh));
 
             string html = s.PostBack(Page, s.Get(Page), Form("HH", id, hh, newId, hh), P + "Button2");
@@ -179,14 +184,17 @@ namespace telraria.Tests
         {
             string id = U("i"), hh = U("h");
             NewClaimant(id, hh);
+            var db = Site.Db();
+            db.HOUSEHOLDs.Single(x => x.HHNumber == hh).HHhead = "Head <i>" + hh;
+            db.SubmitChanges();
             Site s = Site.Login("clerk", "clerk2026");
 
             Assert.Contains("ID number not in Database", FindPhoto(s, id + "x"));
             string html = FindPhoto(s, id);
-            Assert.Contains("Household Head: <b>Head " + hh + "</b>", html);
+            Assert.Contains("Household Head: <b>Head &lt;i&gt;" + hh + "</b>", html);
             Assert.Contains("[No photo]", html);
 
-            s.PostFile(Page, html, null, P + "cmdsavephoto", P + "fileUploader", "head.png", PhotoCaptureTests.Jpeg);
+            Assert.Contains("Only jpg/jpeg File Type is supported", s.PostFile(Page, html, null, P + "cmdsavephoto", P + "fileUploader", "head.png", PhotoCaptureTests.Jpeg));
             Assert.Null(Site.Db().HOUSEHOLDs.Single(x => x.HHNumber == hh).PhotoPath);
 
             Assert.Contains("Photo successfully saved", s.PostFile(Page, html, null, P + "cmdsavephoto", P + "fileUploader", "head.jpg", PhotoCaptureTests.Jpeg));

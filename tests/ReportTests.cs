@@ -84,6 +84,17 @@ namespace telraria.Tests
         {
             Site site = Site.Login("clerk", "clerk2026");
             Assert.Contains("No record found", Search(site, "0", ""));
+
+            // A village removed after the page was sent leaves the list at its default entry.
+            string village = "EU" + E.Run;
+            var db = Site.Db();
+            db.VILLAGEs.InsertOnSubmit(new VILLAGE { Name = village });
+            db.SubmitChanges();
+            string html = site.Get(Page);
+            db.VILLAGEs.DeleteOnSubmit(db.VILLAGEs.Single(v => v.Name == village));
+            db.SubmitChanges();
+            Assert.Contains("No record found", site.PostBack(Page, html, new Dictionary<string, string> {
+                { "ctl00$MainContent$drpVilage", village }, { "ctl00$MainContent$txtrate", "" } }, "ctl00$MainContent$btnsearch"));
         }
     }
 
@@ -248,6 +259,8 @@ namespace telraria.Tests
             shown = site.PostBack("Test_dynatable.aspx", html, new Dictionary<string, string> {
                 { "example-select", village } }, "ctl00$MainContent$Button2");
             Assert.Contains(">* " + village + "<br/></span>", shown);
+            // Nothing chosen posts no example-select at all.
+            Assert.Contains(">* <br/></span>", site.PostBack("Test_dynatable.aspx", html, null, "ctl00$MainContent$Button2"));
         }
 
         [Fact]

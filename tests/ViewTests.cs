@@ -248,6 +248,26 @@ namespace telraria.Tests
             Assert.DoesNotMatch("name=\"ctl00\\$MainContent\\$btnprev\"[^>]*disabled", html);
         }
 
+        static string Shown(string html)
+        {
+            return Regex.Match(html, "<td>Id Number:</td><td>([^<]*)</td>").Groups[1].Value;
+        }
+
+        [Fact]
+        public void EachUserBrowsesFromHisOwnPosition()
+        {
+            new ViewClaimant("D-pos1"); new ViewClaimant("D-pos2"); new ViewClaimant("D-pos3");
+            foreach (string path in new[] { "Pending.aspx", "RepClaimerAll.aspx" })
+            {
+                Site one = Site.Login("clerk", "clerk2026"), other = Site.Login("clerk", "clerk2026");
+                string html = one.Get(path);
+                string first = Shown(html), second = Shown(html = Click(one, path, html, "btnnext"));
+                other.Get(path);
+                string third = Shown(Click(one, path, html, "btnnext"));
+                Assert.Equal(3, new[] { first, second, third }.Distinct().Count());
+            }
+        }
+
         [Fact]
         public void PendingAllListsPendingClaimantsWithTotals()
         {
@@ -260,6 +280,8 @@ namespace telraria.Tests
             Assert.Matches("<td>D-all1</td>\\s*<td>[^<]+</td>\\s*<td align=\"center\">" + (c.FieldTotal + c.TreesGross) + "FC</td>", html);
             Assert.DoesNotContain("D-all2", html);
             Assert.Contains("TOTAL:", html);
+            // A postback shows the table once.
+            Assert.Single(Regex.Matches(site.PostBack("PendingAll.aspx", html, None(), null), "TOTAL:"));
 
             // The row's "more details" link opens that claimant's View.
             string target = Regex.Match(html, "<td>D-all1</td>.*?__doPostBack\\((?:'|&#39;)([^'&]+)", RegexOptions.Singleline).Groups[1].Value;
