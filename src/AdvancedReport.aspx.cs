@@ -14,7 +14,7 @@ namespace telraria
 {
     public class AdvancedReport : System.Web.UI.Page
     {
-        protected System.Web.UI.WebControls.DropDownList drpVilage;
+        protected System.Web.UI.WebControls.DropDownList drpVillage;
         protected System.Web.UI.WebControls.TextBox txtrate;
         protected System.Web.UI.WebControls.Button btnsearch;
         protected System.Web.UI.WebControls.Label lblView;
@@ -26,10 +26,10 @@ namespace telraria
             { Response.Redirect("~/Default.aspx"); }
 
             Master m = new Master();
-            m.SetDropDownReloaded(drpVilage, "Select Village", m.GetVillagesForDropDown());
+            m.SetDropDownReloaded(drpVillage, "Select Village", m.GetVillagesForDropDown());
             if (this.Page.IsPostBack)
             {
-                dynatable(drpVilage.SelectedValue);
+                dynatable(drpVillage.SelectedValue);
             }
         }
 
@@ -45,13 +45,13 @@ namespace telraria
 
           var per = from person in dbclaimer.HHCLAIMERs
                       from hh in dbclaimer.HOUSEHOLDs
-                      where person.HHNumber == hh.HHNumber && hh.Village  == drpVilage.SelectedValue
+                      where person.HHNumber == hh.HHNumber && hh.Village  == drpVillage.SelectedValue
                       select new  { person.HHFirstName, person.HHMiddleName, person.HHFamName, person.IDnumber, hh.Village };
 
 
           if (per.Count() > 0)
             {
-                lblView.Text = "<b><u>" + drpVilage.SelectedValue.ToUpper() + "</u></b><br /><br />";
+                lblView.Text = "<b><u>" + drpVillage.SelectedValue.ToUpper() + "</u></b><br /><br />";
                 //Dynamic table
                 HtmlTable htmlTable = new HtmlTable();
                 double tree_and_fields_price = 0;

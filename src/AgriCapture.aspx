@@ -28,7 +28,7 @@
 
     <h3>General information</h3>
     <asp:Panel ID="Panel3" runat="server">
-        <asp:Table ID="tbkGenInfo" runat="server">
+        <asp:Table ID="tblGenInfo" runat="server">
             <asp:TableRow runat="server" BackColor="#D1DDF1">
                 <asp:TableCell runat="server">ID number:</asp:TableCell>
                 <asp:TableCell runat="server"><asp:TextBox ID="txtid" runat="server" /></asp:TableCell>

@@ -22,7 +22,7 @@ namespace telraria
         protected global::System.Web.UI.WebControls.TextBox txtinterviewdate;
         protected global::AjaxControlToolkit.CalendarExtender CalendarExtender1;
         protected global::System.Web.UI.WebControls.Panel Panel3;
-        protected global::System.Web.UI.WebControls.Table tbkGenInfo;
+        protected global::System.Web.UI.WebControls.Table tblGenInfo;
         protected global::System.Web.UI.WebControls.TextBox txtid;
         protected global::System.Web.UI.WebControls.TextBox txtFirstName;
         protected global::System.Web.UI.WebControls.TextBox txtMidname;

@@ -24,7 +24,7 @@
                 <asp:TableCell><asp:Button ID="Button1" runat="server" Text="Find" OnClick="Button1_Click" /></asp:TableCell>
             </asp:TableRow>
         </asp:Table>
-        <asp:Label ID="lblInfoto" runat="server" /><br />
+        <asp:Label ID="lblInfoPhoto" runat="server" /><br />
         <asp:Label ID="lblcurrentphoto" runat="server" />
         <asp:Label ID="lbladd" runat="server" />
         <asp:FileUpload ID="fileUploader" runat="server" />
@@ -124,7 +124,7 @@
             </asp:TableRow>
         </asp:Table>
         <asp:Panel ID="pnldynafield" runat="server" />
-        <asp:Label ID="testfield" runat="server" /><br />
+        <asp:Label ID="dispfield" runat="server" /><br />
         <asp:Button ID="addfields" runat="server" Text="Add fields" OnClick="addfields_Click" />
     </asp:Panel>
 

@@ -332,9 +332,9 @@ namespace telraria
             if (m.isinHHCLAIMER(txtidphoto.Text))
             {
                 string hhnumber = m.GetHHnumber(txtidphoto.Text);
-                lblInfoto.ForeColor = Color.Black;
+                lblInfoPhoto.ForeColor = Color.Black;
                 lbladd.Text = "Browse photo";
-                lblInfoto.Text = "<br/>Household Head: <b>" + HttpUtility.HtmlEncode(m.GetHHHead(hhnumber)) + "</b>";
+                lblInfoPhoto.Text = "<br/>Household Head: <b>" + HttpUtility.HtmlEncode(m.GetHHHead(hhnumber)) + "</b>";
 
                 string imgurl = Server.MapPath("~/Photos/" + hhnumber + "_thumb.jpg");
 
@@ -353,8 +353,8 @@ namespace telraria
             }
             else
             {
-                lblInfoto.ForeColor = Color.Red;
-                lblInfoto.Text = "ID number not in Database";
+                lblInfoPhoto.ForeColor = Color.Red;
+                lblInfoPhoto.Text = "ID number not in Database";
                 fileUploader.Visible = false;
                 cmdsavephoto.Visible = false;
                 lbladd.Visible = false;
@@ -801,21 +801,21 @@ namespace telraria
 
                             addfields.Visible = true;
 
-                            testfield.Text = "";
+                            dispfield.Text = "";
                         }
                     }
                     else
                     {
-                        testfield.ForeColor = Color.Red;
-                        testfield.Text = "<br/>No field found.";
+                        dispfield.ForeColor = Color.Red;
+                        dispfield.Text = "<br/>No field found.";
                         addfields.Visible = true;
                     }
                 }
                 else
                 {
                     addfields.Visible = false;
-                    testfield.ForeColor = Color.Red;
-                    testfield.Text = "ID number not in Database";
+                    dispfield.ForeColor = Color.Red;
+                    dispfield.Text = "ID number not in Database";
                 }
             }
         }

@@ -11,7 +11,7 @@ namespace telraria
         protected global::System.Web.UI.WebControls.Table Table1;
         protected global::System.Web.UI.WebControls.TextBox txtidphoto;
         protected global::System.Web.UI.WebControls.Button Button1;
-        protected global::System.Web.UI.WebControls.Label lblInfoto;
+        protected global::System.Web.UI.WebControls.Label lblInfoPhoto;
         protected global::System.Web.UI.WebControls.Label lblcurrentphoto;
         protected global::System.Web.UI.WebControls.Label lbladd;
         protected global::System.Web.UI.WebControls.FileUpload fileUploader;
@@ -37,7 +37,7 @@ namespace telraria
         protected global::System.Web.UI.WebControls.TextBox txtidfield;
         protected global::System.Web.UI.WebControls.Button field;
         protected global::System.Web.UI.WebControls.Panel pnldynafield;
-        protected global::System.Web.UI.WebControls.Label testfield;
+        protected global::System.Web.UI.WebControls.Label dispfield;
         protected global::System.Web.UI.WebControls.Button addfields;
     }
 }

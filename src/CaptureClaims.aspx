@@ -15,7 +15,7 @@
         </tr>
     </table>
     <asp:Label ID="lblpersonalinfo" runat="server" />
-    <asp:Label ID="lblInfoto" runat="server" />
+    <asp:Label ID="lblInfoPhoto" runat="server" />
 
     <asp:Panel ID="Panel4" runat="server">
         <h3>Trees</h3>

@@ -105,33 +105,33 @@ namespace telraria
                     Panel6.Visible = true;
                     Button1.Visible = true;
                     hhn = m.GetHHnumber(idtxt.Text);
-                    lblInfoto.Text = "";
+                    lblInfoPhoto.Text = "";
                     string imaganame = Server.MapPath("~/Photos/" + hhn + "_thumb.jpg");
                     if (System.IO.File.Exists(imaganame))
                     {
-                        lblInfoto.Text += "<br/>";
-                        lblInfoto.Text += "<table>";
-                        lblInfoto.Text += "<tr><td>";
-                        lblInfoto.Text += "<img src=\"Photos/" + HttpUtility.HtmlAttributeEncode(hhn) + "_thumb.jpg\" alt=\"[No photo]\" /><br/>";
-                        lblInfoto.Text += "<td/><td>";
-                        lblInfoto.Text += "<table>";
-                        lblInfoto.Text += "<tr><td>Household Number</td><td>:" + HttpUtility.HtmlEncode(hhn) + "</td><tr/>";
-                        lblInfoto.Text += "<tr><td>House hold head</td><td>:" + HttpUtility.HtmlEncode(m.GetHHHead(hhn)) + "</td><tr/>";
-                        lblInfoto.Text += "<tr><td>Date of interview</td><td>:" + m.GetIntDate(hhn) + "</td><tr/>";
-                        lblInfoto.Text += "<tr><td>ID Number</td><td>:" + HttpUtility.HtmlEncode(idtxt.Text) + "</td><tr/>";
-                        lblInfoto.Text += "<tr><td>First Name</td><td>:" + HttpUtility.HtmlEncode(m.GetFirstName(idtxt.Text)) + "</td><tr/>";
-                        lblInfoto.Text += "<tr><td>Middle Name</td><td>:" + HttpUtility.HtmlEncode(m.GetMiddleName(idtxt.Text)) + "</td><tr/>";
-                        lblInfoto.Text += "<tr><td>Family Name</td><td>:" + HttpUtility.HtmlEncode(m.GetFamilyName(idtxt.Text)) + "</td><tr/>";
-                        lblInfoto.Text += "<tr><td>Interviewer</td><td>:" + HttpUtility.HtmlEncode(m.GetInterviewer(idtxt.Text)) + "</td><tr/>";
-                        lblInfoto.Text += "<tr><td>Verified by Fieldwork Supervisor</td><td>:" + m.Supervised(idtxt.Text) + "</td><tr/>";
-                        lblInfoto.Text += "<tr><td>Verified by Chef de village/Camp</td><td>:" + m.Chiefed(idtxt.Text) + "</td><tr/>";
-                        lblInfoto.Text += "</table>";
-                        lblInfoto.Text += "<td/><tr/>";
-                        lblInfoto.Text += "</table>";
+                        lblInfoPhoto.Text += "<br/>";
+                        lblInfoPhoto.Text += "<table>";
+                        lblInfoPhoto.Text += "<tr><td>";
+                        lblInfoPhoto.Text += "<img src=\"Photos/" + HttpUtility.HtmlAttributeEncode(hhn) + "_thumb.jpg\" alt=\"[No photo]\" /><br/>";
+                        lblInfoPhoto.Text += "<td/><td>";
+                        lblInfoPhoto.Text += "<table>";
+                        lblInfoPhoto.Text += "<tr><td>Household Number</td><td>:" + HttpUtility.HtmlEncode(hhn) + "</td><tr/>";
+                        lblInfoPhoto.Text += "<tr><td>House hold head</td><td>:" + HttpUtility.HtmlEncode(m.GetHHHead(hhn)) + "</td><tr/>";
+                        lblInfoPhoto.Text += "<tr><td>Date of interview</td><td>:" + m.GetIntDate(hhn) + "</td><tr/>";
+                        lblInfoPhoto.Text += "<tr><td>ID Number</td><td>:" + HttpUtility.HtmlEncode(idtxt.Text) + "</td><tr/>";
+                        lblInfoPhoto.Text += "<tr><td>First Name</td><td>:" + HttpUtility.HtmlEncode(m.GetFirstName(idtxt.Text)) + "</td><tr/>";
+                        lblInfoPhoto.Text += "<tr><td>Middle Name</td><td>:" + HttpUtility.HtmlEncode(m.GetMiddleName(idtxt.Text)) + "</td><tr/>";
+                        lblInfoPhoto.Text += "<tr><td>Family Name</td><td>:" + HttpUtility.HtmlEncode(m.GetFamilyName(idtxt.Text)) + "</td><tr/>";
+                        lblInfoPhoto.Text += "<tr><td>Interviewer</td><td>:" + HttpUtility.HtmlEncode(m.GetInterviewer(idtxt.Text)) + "</td><tr/>";
+                        lblInfoPhoto.Text += "<tr><td>Verified by Fieldwork Supervisor</td><td>:" + m.Supervised(idtxt.Text) + "</td><tr/>";
+                        lblInfoPhoto.Text += "<tr><td>Verified by Chef de village/Camp</td><td>:" + m.Chiefed(idtxt.Text) + "</td><tr/>";
+                        lblInfoPhoto.Text += "</table>";
+                        lblInfoPhoto.Text += "<td/><tr/>";
+                        lblInfoPhoto.Text += "</table>";
                     }
                     else
                     {
-                        lblInfoto.Text += "[No photo]<br/><br/>";
+                        lblInfoPhoto.Text += "[No photo]<br/><br/>";
                     }
                 }
                 else

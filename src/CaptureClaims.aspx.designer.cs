@@ -4,7 +4,7 @@ namespace telraria
     {
         protected global::System.Web.UI.WebControls.TextBox idtxt;
         protected global::System.Web.UI.WebControls.Button btnload;
-        protected global::System.Web.UI.WebControls.Label lblInfoto;
+        protected global::System.Web.UI.WebControls.Label lblInfoPhoto;
         protected global::System.Web.UI.WebControls.Label lblpersonalinfo;
         protected global::System.Web.UI.WebControls.Panel Panel4;
         protected global::System.Web.UI.WebControls.Panel Panel5;

@@ -50,7 +50,7 @@ namespace telraria
                 String filename =ms.Createpdf(txtId.Text);
                 // The link uses the file name returned by Createpdf, relative to the PDFs folder
                 // next to this page.
-                lbldowanload.Text = "<a href=\"PDFs/" +filename +"\" target=\"_blank\">Download/View Pdf</a>";
+                lbldownload.Text = "<a href=\"PDFs/" +filename +"\" target=\"_blank\">Download/View Pdf</a>";
             }
             else
             {
@@ -91,7 +91,7 @@ namespace telraria
                     ms.change(txtId.Text, ms.AgriCompStatusValue(hhc.status));
                     ms.DisplayInfo(txtId.Text, "", lblView);
                     cmddownload.Visible = true;
-                    lbldowanload.Text = "";
+                    lbldownload.Text = "";
                 }
         }
         else
@@ -119,7 +119,7 @@ namespace telraria
                     txtId.Text = hhc.IDnumber;
                 }
                 cmddownload.Visible = true;
-                lbldowanload.Text = "";
+                lbldownload.Text = "";
                 UpdateStatus.Visible = true;
             }
             else
@@ -158,7 +158,7 @@ namespace telraria
                 
             }
             cmddownload.Visible = true;
-            lbldowanload.Text = "";
+            lbldownload.Text = "";
             UpdateStatus.Visible = true;
         }
 
@@ -189,7 +189,7 @@ namespace telraria
 
             }
             cmddownload.Visible = true;
-            lbldowanload.Text = "";
+            lbldownload.Text = "";
             UpdateStatus.Visible = true;
         }
       }

@@ -17,12 +17,12 @@ namespace telraria
     {
         // The position is kept in the page's view state, so each user browses on his own.
         int pos { get { return ViewState["pos"] == null ? 0 : (int)ViewState["pos"]; } set { ViewState["pos"] = value; } }
-        protected System.Web.UI.WebControls.Table tbldoanload;
+        protected System.Web.UI.WebControls.Table tbldownload;
         protected System.Web.UI.WebControls.Button cmddownload;
-        protected System.Web.UI.WebControls.Label lbldowanload;
+        protected System.Web.UI.WebControls.Label lbldownload;
         protected System.Web.UI.WebControls.TextBox txtId;
         protected System.Web.UI.WebControls.Label lblView;
-        protected System.Web.UI.WebControls.LinkButton udpdateGPSstaus;
+        protected System.Web.UI.WebControls.LinkButton updateGPSstatus;
         protected System.Web.UI.WebControls.Button btnprev;
         protected System.Web.UI.WebControls.Button btnnext;
 
@@ -55,7 +55,7 @@ namespace telraria
             {
                 cmddownload.Visible = false;
         var file = m.Createpdf(txtId.Text);
-        lbldowanload.Text = "<a href=\"PDFs/" + file + "\" target=\"_blank\">Download/View Pdf</a>";
+        lbldownload.Text = "<a href=\"PDFs/" + file + "\" target=\"_blank\">Download/View Pdf</a>";
             }
             else
             {
@@ -64,7 +64,7 @@ namespace telraria
 
             }
         }
-            protected void udpdateGPSstaus_Click(object sender, EventArgs e)
+            protected void updateGPSstatus_Click(object sender, EventArgs e)
             {
                 Master m = new Master();
                 int accessLevel = m.GetAccessLevel(User.Identity.Name.ToString());
@@ -99,12 +99,12 @@ namespace telraria
 
                 }
             cmddownload.Visible = true;
-            lbldowanload.Text = "";
+            lbldownload.Text = "";
             }
             else
             {
                 lblView.Text += "No record";
-                udpdateGPSstaus.Visible = false;
+                updateGPSstatus.Visible = false;
             }
         }
 
@@ -146,7 +146,7 @@ namespace telraria
                 }
             }
             cmddownload.Visible = true;
-            lbldowanload.Text = "";
+            lbldownload.Text = "";
         }
         protected void btnnext_Click(object sender, EventArgs e)
         {
@@ -176,7 +176,7 @@ namespace telraria
                 btnnext.Enabled = false;
             }
             cmddownload.Visible = true;
-            lbldowanload.Text = "";
+            lbldownload.Text = "";
       }
 
     }

@@ -23,7 +23,7 @@ namespace telraria
             {
                 //If the query string is from project page hide the 
                 //following button
-                udpdateGPSstaus.Visible = false;
+                updateGPSstatus.Visible = false;
                 cmddownload.Visible = false;
             }
 
@@ -54,7 +54,7 @@ namespace telraria
             {
                 //If the query string is not from project page show the 
                 //following buttons
-                udpdateGPSstaus.Visible = true;
+                updateGPSstatus.Visible = true;
                 cmddownload.Visible = true;
             }
 
@@ -66,7 +66,7 @@ namespace telraria
             {
                 cmddownload.Visible = false;
                 var outpdf2 = masterClass.Createpdf(txtId.Text);
-                lbldowanload.Text = "<a href=\"PDFs/" + HttpUtility.HtmlAttributeEncode(outpdf2.ToString()) + "\" target=\"_blank\">Download/View Pdf</a>";
+                lbldownload.Text = "<a href=\"PDFs/" + HttpUtility.HtmlAttributeEncode(outpdf2.ToString()) + "\" target=\"_blank\">Download/View Pdf</a>";
             }
             else
             {
@@ -74,7 +74,7 @@ namespace telraria
             }
         }
 
-        protected void udpdateGPSstaus_Click(object sender, EventArgs e)
+        protected void updateGPSstatus_Click(object sender, EventArgs e)
         {
             // Shown again whatever the caller's access level.
             cmddownload.Visible = true;

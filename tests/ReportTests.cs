@@ -45,7 +45,7 @@ namespace telraria.Tests
         string Search(Site site, string village, string rate)
         {
             return site.PostBack(Page, site.Get(Page), new Dictionary<string, string> {
-                { "ctl00$MainContent$drpVilage", village }, { "ctl00$MainContent$txtrate", rate } }, "ctl00$MainContent$btnsearch");
+                { "ctl00$MainContent$drpVillage", village }, { "ctl00$MainContent$txtrate", rate } }, "ctl00$MainContent$btnsearch");
         }
 
         [Fact]
@@ -94,7 +94,7 @@ namespace telraria.Tests
             db.VILLAGEs.DeleteOnSubmit(db.VILLAGEs.Single(v => v.Name == village));
             db.SubmitChanges();
             Assert.Contains("No record found", site.PostBack(Page, html, new Dictionary<string, string> {
-                { "ctl00$MainContent$drpVilage", village }, { "ctl00$MainContent$txtrate", "" } }, "ctl00$MainContent$btnsearch"));
+                { "ctl00$MainContent$drpVillage", village }, { "ctl00$MainContent$txtrate", "" } }, "ctl00$MainContent$btnsearch"));
         }
     }
 

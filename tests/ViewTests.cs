@@ -120,7 +120,7 @@ namespace telraria.Tests
             Assert.DoesNotContain("FIELDS", html);
             Assert.DoesNotContain("GPS N:", html);
             Assert.DoesNotContain("cmddownload", html);
-            Assert.DoesNotContain("udpdateGPSstaus", html);
+            Assert.DoesNotContain("updateGPSstatus", html);
             Assert.Contains("No record found", site.Get("View.aspx?id=D-disp&proj=D-no-such-task"));
         }
 
@@ -159,9 +159,9 @@ namespace telraria.Tests
             Assert.Null(PdfLink(html));
 
             Site officer = Site.Login("officer", "officer2026");
-            Assert.Contains(Denied, Link(officer, path, officer.Get(path), "udpdateGPSstaus"));
+            Assert.Contains(Denied, Link(officer, path, officer.Get(path), "updateGPSstatus"));
             Site admin = Site.Login("admin", "admin2026");
-            html = Link(admin, path, admin.Get(path), "udpdateGPSstaus");
+            html = Link(admin, path, admin.Get(path), "updateGPSstatus");
             Assert.DoesNotContain(Denied, html);
             Assert.Contains("window.open( 'updatestatus.aspx?id=D-lvl'", html);
         }
