@@ -180,7 +180,7 @@ namespace telraria
                 // with no GPS grouping markup.
                 if (task == "")
                 {
-                    string paid = getsatus(theId, row.GpsN, row.GpsE);
+                    string paid = getstatus(theId, row.GpsN, row.GpsE);
                     string c = "";
                     // Any status other than exactly "Paid" is shown in red.
                     if (paid == "Paid")
@@ -200,7 +200,7 @@ namespace telraria
                 if (hasFields(theId, task))
                 {
 
-                    int fcouter = 0;
+                    int fcounter = 0;
                     // getfield runs again for every GPS row and is matched in memory on exact GpsN
                     // and GpsE equality. Fields whose coordinates match no GPS_STATUS row are
                     // never listed or counted.
@@ -208,10 +208,10 @@ namespace telraria
                     {
                         if (fvalue.GpsN == row.GpsN && fvalue.GpsE == row.GpsE)
                         {
-                            fcouter = fcouter + 1;
-                            if (fcouter > 0)
+                            fcounter = fcounter + 1;
+                            if (fcounter > 0)
                             {
-                                if (fcouter == 1)
+                                if (fcounter == 1)
                                 {
                                     disp.Text += "<table border=\"0\">";
                                     disp.Text += "<tr align=\"center\"><td colspan=\"5\"><strong><u>FIELDS</u></strong></td></tr>";
@@ -219,7 +219,7 @@ namespace telraria
                                 // A null or empty project task is shown as "None".
                                 string ptask = fvalue.ProjectTask; if (ptask == "" || ptask == null) { ptask = "None"; }
 
-                                disp.Text += "<tr bgcolor=\"#D1DDF1\"><th>Field " + fcouter + "</th>" +
+                                disp.Text += "<tr bgcolor=\"#D1DDF1\"><th>Field " + fcounter + "</th>" +
                                      "<th>Affecting Project/Task: " + HttpUtility.HtmlEncode(ptask) + "</th>" +
                                      "<th>Ownership: " + HttpUtility.HtmlEncode(Convert.ToString(fvalue.Ownership)) + "</th>" +
                                      "<th>Dimension: " + fvalue.Dimension + "m2.</th>" +
@@ -252,21 +252,21 @@ namespace telraria
                             disp.Text += "</td></tr>";
                         }
                     }
-                    if (fcouter > 0)
+                    if (fcounter > 0)
                     {
                         disp.Text += "</table>";
                     }
                 }
                 if (hasTrees(theId, task))
                 {
-                    int tcouter = 0;
+                    int tcounter = 0;
 
                     foreach (var tvalue in gettree)
                     {
                         if (tvalue.GpsN == row.GpsN && tvalue.GpsE == row.GpsE)
                         {
-                            tcouter = tcouter + 1;
-                            if (tcouter == 1)
+                            tcounter = tcounter + 1;
+                            if (tcounter == 1)
                             {
                                 disp.Text += "<table border=\"0\">";
                                 disp.Text += "<tr align=\"center\"><td colspan=\"7\"><strong><u>TREES</u></strong></td></tr>";
@@ -278,14 +278,14 @@ namespace telraria
                             // replacement value and 4000 FC net.
                             double treeprice = Convert.ToInt32(getTreePrice(tvalue.Treename));
                             double tottreeprice = tvalue.Number * treeprice;
-                            double arr = tottreeprice * 0.20;
-                            double net = tottreeprice - arr;
+                            double replacement = tottreeprice * 0.20;
+                            double net = tottreeprice - replacement;
                             ttotal = ttotal + net;
                             string ptask = tvalue.ProjectTask; if (ptask == "" || ptask == null) { ptask = "None"; }
-                            disp.Text += "<tr align=\"center\"><td align=\"left\">" + HttpUtility.HtmlEncode(Convert.ToString(tvalue.Treename)) + "</td><td>" + HttpUtility.HtmlEncode(ptask) + "</td><td>" + tvalue.Number + "</td><td>" + treeprice + "FC</td><td>" + tottreeprice + "FC</td><td>" + arr + "FC</td><td>" + net + "FC</td></tr>";
+                            disp.Text += "<tr align=\"center\"><td align=\"left\">" + HttpUtility.HtmlEncode(Convert.ToString(tvalue.Treename)) + "</td><td>" + HttpUtility.HtmlEncode(ptask) + "</td><td>" + tvalue.Number + "</td><td>" + treeprice + "FC</td><td>" + tottreeprice + "FC</td><td>" + replacement + "FC</td><td>" + net + "FC</td></tr>";
                         }
                     }
-                    if (tcouter > 0)
+                    if (tcounter > 0)
                     {
                         disp.Text += "</table>";
                     }

@@ -19,14 +19,14 @@ namespace telraria
             try
             {
 
-                var expiring = from t in context.GPS_STATUS where t.IDNumber == id && t.GpsN == gpsn && t.GpsE == gpse select new { t.IDNumber, t.GpsN, t.GpsE };
-                var reins1 = from t in context.GPS_STATUS where t.GpsN == gpsn && t.GpsE == gpse select new { t.GpsN, t.GpsE };
+                var owned = from t in context.GPS_STATUS where t.IDNumber == id && t.GpsN == gpsn && t.GpsE == gpse select new { t.IDNumber, t.GpsN, t.GpsE };
+                var owners = from t in context.GPS_STATUS where t.GpsN == gpsn && t.GpsE == gpse select new { t.GpsN, t.GpsE };
 
-                if (reins1.Count() > 0)
+                if (owners.Count() > 0)
                 {
                     // A point already on record counts as saved only when exactly one row pairs it
                     // with this ID; a point held by another ID gives false.
-                    if (expiring.Count() == 1)
+                    if (owned.Count() == 1)
                     {
                         return true;
                     }
@@ -42,7 +42,7 @@ namespace telraria
 
                     // A point not yet on record is inserted for this ID, so each point is tied to
                     // the first ID that saved it.
-                    if (expiring.Count() == 0)
+                    if (owned.Count() == 0)
                     {
                         GPS_STATUS gss = new GPS_STATUS();
                         gss.IDNumber = id;
@@ -89,10 +89,10 @@ namespace telraria
             DataFenberaDataContext context = new DataFenberaDataContext();
 
 
-            var expiring = from t in context.GPS_STATUS where t.GpsN == gpsn && t.GpsE == gpse select new { t.IDNumber, t.GpsN, t.GpsE };
+            var owners = from t in context.GPS_STATUS where t.GpsN == gpsn && t.GpsE == gpse select new { t.IDNumber, t.GpsN, t.GpsE };
 
             // Returns the ID of the first matching row, or "" when no row holds this point.
-            foreach (var item in expiring)
+            foreach (var item in owners)
             {
                 return item.IDNumber;
             }
@@ -200,9 +200,9 @@ namespace telraria
 
             // now get which crops are there in the field
 
-            var cropsfromthefield = from Lecrop in context.COMP_CROPs
-                                    where Lecrop.FieldCode == thedimeforfield.FieldCode
-                                    select new { cr = Lecrop.Crop };
+            var cropsfromthefield = from thecrop in context.COMP_CROPs
+                                    where thecrop.FieldCode == thedimeforfield.FieldCode
+                                    select new { cr = thecrop.Crop };
 
             foreach (var item in cropsfromthefield)
             {

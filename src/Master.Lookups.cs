@@ -16,12 +16,12 @@ namespace telraria
         /// </summary>
         public string getTreePrice(string treename)
         {
-            DataFenberaDataContext cfg = new DataFenberaDataContext();
+            DataFenberaDataContext db = new DataFenberaDataContext();
 
 
             string data =
 
-                (from t in cfg.TREEs
+                (from t in db.TREEs
 
                      where t.Name == treename
 
@@ -39,12 +39,12 @@ namespace telraria
         public string GetID(string HHnumber)
         {
 
-            DataFenberaDataContext cfg = new DataFenberaDataContext();
+            DataFenberaDataContext db = new DataFenberaDataContext();
 
 
             string data =
 
-                (from t in cfg.HHCLAIMERs
+                (from t in db.HHCLAIMERs
 
                  where t.HHNumber== HHnumber
 
@@ -63,12 +63,12 @@ namespace telraria
         public string GetHHnumber(string id)
         {
 
-            DataFenberaDataContext cfg = new DataFenberaDataContext();
+            DataFenberaDataContext db = new DataFenberaDataContext();
 
 
             string data =
 
-                (from t in cfg.HHCLAIMERs
+                (from t in db.HHCLAIMERs
 
                  where t.IDnumber == id
 
@@ -84,12 +84,12 @@ namespace telraria
         public string GetHHHead(string hhn)
         {
 
-            DataFenberaDataContext cfg = new DataFenberaDataContext();
+            DataFenberaDataContext db = new DataFenberaDataContext();
 
 
             string data =
 
-                (from t in cfg.HOUSEHOLDs
+                (from t in db.HOUSEHOLDs
 
                  where t.HHNumber == hhn
 
@@ -102,12 +102,12 @@ namespace telraria
         public string GetVillage(string hhn)
         {
 
-            DataFenberaDataContext cfg = new DataFenberaDataContext();
+            DataFenberaDataContext db = new DataFenberaDataContext();
 
 
             string data =
 
-                (from t in cfg.HOUSEHOLDs
+                (from t in db.HOUSEHOLDs
 
                  where t.HHNumber == hhn
 
@@ -123,11 +123,11 @@ namespace telraria
         public string GetClaimer(string id)
         {
 
-            DataFenberaDataContext cfg = new DataFenberaDataContext();
+            DataFenberaDataContext db = new DataFenberaDataContext();
             
             string data =
 
-                (from t in cfg.HHCLAIMERs
+                (from t in db.HHCLAIMERs
 
                  where t.IDnumber == id
 
@@ -140,11 +140,11 @@ namespace telraria
         public string GetFirstName(string id)
         {
 
-            DataFenberaDataContext cfg = new DataFenberaDataContext();
+            DataFenberaDataContext db = new DataFenberaDataContext();
 
             string data =
 
-                (from t in cfg.HHCLAIMERs
+                (from t in db.HHCLAIMERs
 
                  where t.IDnumber == id
 
@@ -157,11 +157,11 @@ namespace telraria
         public string GetMiddleName(string id)
         {
 
-            DataFenberaDataContext cfg = new DataFenberaDataContext();
+            DataFenberaDataContext db = new DataFenberaDataContext();
 
             string data =
 
-                (from t in cfg.HHCLAIMERs
+                (from t in db.HHCLAIMERs
 
                  where t.IDnumber == id
 
@@ -174,11 +174,11 @@ namespace telraria
         public string GetFamilyName(string id)
         {
 
-            DataFenberaDataContext cfg = new DataFenberaDataContext();
+            DataFenberaDataContext db = new DataFenberaDataContext();
 
             string data =
 
-                (from t in cfg.HHCLAIMERs
+                (from t in db.HHCLAIMERs
 
                  where t.IDnumber == id
 
@@ -191,11 +191,11 @@ namespace telraria
         public string GetInterviewer(string id)
         {
 
-            DataFenberaDataContext cfg = new DataFenberaDataContext();
+            DataFenberaDataContext db = new DataFenberaDataContext();
 
             string data =
 
-                (from t in cfg.HHCLAIMERs
+                (from t in db.HHCLAIMERs
 
                  where t.IDnumber == id
 
@@ -209,11 +209,11 @@ namespace telraria
         public string Supervised(string id)
         {
 
-            DataFenberaDataContext cfg = new DataFenberaDataContext();
+            DataFenberaDataContext db = new DataFenberaDataContext();
 
             string data =
 
-                (from t in cfg.HHCLAIMERs
+                (from t in db.HHCLAIMERs
 
                  where t.IDnumber == id
 
@@ -227,11 +227,11 @@ namespace telraria
         public string Chiefed(string id)
         {
 
-            DataFenberaDataContext cfg = new DataFenberaDataContext();
+            DataFenberaDataContext db = new DataFenberaDataContext();
 
             string data =
 
-                (from t in cfg.HHCLAIMERs
+                (from t in db.HHCLAIMERs
 
                  where t.IDnumber == id
 
@@ -244,11 +244,11 @@ namespace telraria
         public string GetIntDate(string hhn)
         {
             DateTime dtm;
-            DataFenberaDataContext cfg = new DataFenberaDataContext();
+            DataFenberaDataContext db = new DataFenberaDataContext();
 
             string data =
 
-                (from t in cfg.HOUSEHOLDs
+                (from t in db.HOUSEHOLDs
 
                  where t.HHNumber == hhn
 
@@ -274,19 +274,19 @@ namespace telraria
         /// </summary>
         public bool hasTrees(string Idtosearch, string task)
         {
-            DataFenberaDataContext cfg = new DataFenberaDataContext();
+            DataFenberaDataContext db = new DataFenberaDataContext();
 
 
             bool data =
                 
-                (from x in cfg.COMP_TREEs
+                (from x in db.COMP_TREEs
                      where x.IDnumber == Idtosearch
                      select x).Any();
 
               if(task != "")
                 data =
 
-                (from x in cfg.COMP_TREEs
+                (from x in db.COMP_TREEs
                      where x.IDnumber == Idtosearch && x.ProjectTask == task
                      select x).Any();
 
@@ -300,19 +300,19 @@ namespace telraria
         /// </summary>
         public bool hasFields(string Idtosearch, string task)
         {
-            DataFenberaDataContext cfg = new DataFenberaDataContext();
+            DataFenberaDataContext db = new DataFenberaDataContext();
 
 
             bool data =
 
-                (from x in cfg.COMP_FIELDs
+                (from x in db.COMP_FIELDs
                  where x.IDnumber == Idtosearch
                  select x).Any();
 
             if (task != "")
                 data =
 
-                (from x in cfg.COMP_FIELDs
+                (from x in db.COMP_FIELDs
                  where x.IDnumber == Idtosearch && x.ProjectTask == task
                  select x).Any();
 
@@ -327,12 +327,12 @@ namespace telraria
         /// </summary>
         public bool isinHOUSEHOLD(string tosearch)
         {
-            DataFenberaDataContext cfg = new DataFenberaDataContext();
+            DataFenberaDataContext db = new DataFenberaDataContext();
             
             
 
             bool data =
-                (from x in cfg.HOUSEHOLDs
+                (from x in db.HOUSEHOLDs
                  where x.HHNumber == tosearch
                  select x).Any();
 
@@ -345,13 +345,13 @@ namespace telraria
 
         public bool isinHHCLAIMER(string tosearch)
         {
-            DataFenberaDataContext cfg = new DataFenberaDataContext();
+            DataFenberaDataContext db = new DataFenberaDataContext();
 
 
 
             bool data =
 
-                (from x in cfg.HHCLAIMERs
+                (from x in db.HHCLAIMERs
                     where x.IDnumber == tosearch
                      select x).Any();
 

@@ -99,7 +99,7 @@ namespace telraria
 
 
 
-                //Write heading blah blah
+                //heading
 
                 //logo
                 iTextSharp.text.Image jpg = iTextSharp.text.Image.GetInstance(HttpContext.Current.Server.MapPath("~/fenbera.jpg"));
@@ -306,7 +306,7 @@ namespace telraria
                         ptFields.AddCell(new Phrase("Cultiv. last 12 months: " + boolvalue(Convert.ToBoolean(i.Cultiv)), boldFont));
 
                         // Crops are matched to the field by FieldCode, one query per field.
-                        var lecrop = from thefield in db2.COMP_CROPs where thefield.FieldCode == i.FieldCode select new { cr = thefield.Crop };
+                        var crops = from thecrop in db2.COMP_CROPs where thecrop.FieldCode == i.FieldCode select new { cr = thecrop.Crop };
 
                         //do stuff to crops
                         PdfPTable ctable = new PdfPTable(3);
@@ -315,17 +315,17 @@ namespace telraria
                         ctable.AddCell(new Phrase("Crop Type", boldFont));
                         ctable.AddCell(new Phrase("Unit Price", boldFont));
                         ctable.AddCell(new Phrase("Total", boldFont));
-                        foreach (var crop in lecrop)
+                        foreach (var crop in crops)
                         {
                             // The price is converted to a whole number before it is multiplied by
                             // the field area. Each crop is valued over the whole field, so two
                             // crops on 250 m2 at 40 FC each add 2 × 10000 FC.
-                            int culaprize = Convert.ToInt32(getCropPrice(crop.cr));
-                            double total = i.Dimension * culaprize;
+                            int cropprice = Convert.ToInt32(getCropPrice(crop.cr));
+                            double total = i.Dimension * cropprice;
 
                             Fieldstotal = Fieldstotal + total;
                             ctable.AddCell(crop.cr);
-                            ctable.AddCell(culaprize + "FC");
+                            ctable.AddCell(cropprice + "FC");
                             ctable.AddCell(total + "FC");
                         }
 
@@ -387,10 +387,10 @@ namespace telraria
                         // Trees lose 20% for replacement value, and only the net goes into
                         // Treestotal. Example: 10 trees at 1500 FC give a total of 15000, a
                         // deduction of 3000 and a net of 12000.
-                        double treeunaprize = Convert.ToInt32(getTreePrice(i.Treename));
-                        double total = i.Number * treeunaprize;
-                        double abres = total * 0.20;
-                        double net = total - abres;
+                        double treeprice = Convert.ToInt32(getTreePrice(i.Treename));
+                        double total = i.Number * treeprice;
+                        double replacement = total * 0.20;
+                        double net = total - replacement;
 
                         Treestotal = Treestotal + net;
 
@@ -404,9 +404,9 @@ namespace telraria
                         ptTrees.AddCell(projtask);
                         // Appending "" turns the count into the string AddCell expects.
                         ptTrees.AddCell(i.Number + "");
-                        ptTrees.AddCell(treeunaprize + "FC");
+                        ptTrees.AddCell(treeprice + "FC");
                         ptTrees.AddCell(total + "FC");
-                        ptTrees.AddCell(abres + "FC");
+                        ptTrees.AddCell(replacement + "FC");
                         ptTrees.AddCell(net + "FC");
 
                     }

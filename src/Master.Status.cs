@@ -30,15 +30,15 @@ namespace telraria
         /// <param name="gpsn"></param>
         /// <param name="gpse"></param>
         /// <returns></returns>
-        public string getsatus(string id, string gpsn, string gpse)
+        public string getstatus(string id, string gpsn, string gpse)
         {
-            DataFenberaDataContext myobject;
-            string stts;
-            myobject = new DataFenberaDataContext();
+            DataFenberaDataContext db;
+            string status;
+            db = new DataFenberaDataContext();
             // Rows are matched on the exact ID and GPS strings, so coordinates written differently
             // will not match.
-            var theresult = myobject.GPS_STATUS.Where(thestatus => thestatus.IDNumber == id && thestatus.GpsN == gpsn && thestatus.GpsE == gpse).Select(thestatus => new { Status = thestatus.Status, });
-            stts = "";
+            var theresult = db.GPS_STATUS.Where(thestatus => thestatus.IDNumber == id && thestatus.GpsN == gpsn && thestatus.GpsE == gpse).Select(thestatus => new { Status = thestatus.Status, });
+            status = "";
             // If several rows match, the last one read decides the result; with no rows the empty
             // string is returned.
             foreach (var f in theresult)
@@ -46,15 +46,15 @@ namespace telraria
                 // Status is nullable here, so a null status counts as Pending as well as false.
                 if (f.Status == true && f.Status != null)
                 {
-                    stts = "Paid";
+                    status = "Paid";
                 }
                 else
                 {
-                    stts = "Pending";                    
+                    status = "Pending";                    
                 }
 
             }
-            return stts;
+            return status;
         }
 
         
@@ -68,9 +68,9 @@ namespace telraria
         /// <returns></returns>
         public double TotalPerGps(string gpsn, string gpse, string theId, string task)
         {
-            DataFenberaDataContext myobj;
+            DataFenberaDataContext fieldsdb;
 
-            DataFenberaDataContext myobject;
+            DataFenberaDataContext treesdb;
 
             double cropsamount, treeamount, theprice;
             double famount;
@@ -80,8 +80,8 @@ namespace telraria
             treeamount = 0;
             theprice = 0;
 
-            myobj = new DataFenberaDataContext();
-            var theresult = myobj.COMP_FIELDs.Where(thefield => thefield.IDnumber == theId).Select(fvalue => new {
+            fieldsdb = new DataFenberaDataContext();
+            var fields = fieldsdb.COMP_FIELDs.Where(thefield => thefield.IDnumber == theId).Select(fvalue => new {
                 id = fvalue.IDnumber,
                 Ownership = fvalue.Ownership,
                 Dimension = fvalue.Dimension,
@@ -96,7 +96,7 @@ namespace telraria
             // one, so it can replace it, and only the query left in the variable is ever run.
             if (task != "")
             {
-                theresult = myobj.COMP_FIELDs.Where(thefield => thefield.IDnumber == theId && thefield.ProjectTask == task).Select(fvalue => new
+                fields = fieldsdb.COMP_FIELDs.Where(thefield => thefield.IDnumber == theId && thefield.ProjectTask == task).Select(fvalue => new
                 {
                     id = fvalue.IDnumber,
                     Ownership = fvalue.Ownership,
@@ -109,8 +109,8 @@ namespace telraria
                 });
             }
 
-            myobject = new DataFenberaDataContext();
-            var theresult2 = myobject.COMP_TREEs.Where(thetree => thetree.IDnumber == theId).Select(thetree => new
+            treesdb = new DataFenberaDataContext();
+            var trees = treesdb.COMP_TREEs.Where(thetree => thetree.IDnumber == theId).Select(thetree => new
             {
                 id = thetree.IDnumber,
                 Treename = thetree.Tree,
@@ -122,7 +122,7 @@ namespace telraria
 
             if (task != "")
             {
-                theresult2 = myobject.COMP_TREEs.Where(thetree => thetree.IDnumber == theId && thetree.ProjectTask == task).Select(thetree => new
+                trees = treesdb.COMP_TREEs.Where(thetree => thetree.IDnumber == theId && thetree.ProjectTask == task).Select(thetree => new
                 {
                     id = thetree.IDnumber,
                     Treename = thetree.Tree,
@@ -133,20 +133,20 @@ namespace telraria
                 });
             }
 
-            foreach (var f in theresult)
+            foreach (var f in fields)
             {
                 // The GPS match happens in memory, after the rows for this ID have been read.
                 if (f.GpsN == gpsn && f.GpsE == gpse && f.id == theId)
                 {
 
-                    var balcrop = myobj.COMP_CROPs.Where(Lecrop => Lecrop.FieldCode == f.FieldCode).Select(Lecrop => new
+                    var crops = fieldsdb.COMP_CROPs.Where(thecrop => thecrop.FieldCode == f.FieldCode).Select(thecrop => new
                     {
-                        cr = Lecrop.Crop,
+                        cr = thecrop.Crop,
                     });
 
                     // Each crop row in the field adds the full field value, so a field of
                     // Dimension 2 holding two crops priced 300 adds 1200.
-                    foreach (var l in balcrop)
+                    foreach (var l in crops)
                     {
                         theprice = Convert.ToInt32(getCropPrice(l.cr));
                         famount = f.Dimension * theprice;
@@ -157,7 +157,7 @@ namespace telraria
             }
 
             double theamount, tdepreciation, tvaluecount;
-            foreach (var t in theresult2)
+            foreach (var t in trees)
             {
                 // Trees are matched on GPS directly, not through a field code.
                 if (t.GpsN == gpsn && t.GpsE == gpse && t.id == theId)
@@ -185,11 +185,11 @@ namespace telraria
         /// <param name="currentstatus"></param>
         public void change(string id, string currentstatus)
         {
-            DataFenberaDataContext myobject;
+            DataFenberaDataContext db;
             IQueryable<HHCLAIMER> theresult;
 
-            myobject = new DataFenberaDataContext();
-            theresult = myobject.HHCLAIMERs.Where(person => person.IDnumber==id);
+            db = new DataFenberaDataContext();
+            theresult = db.HHCLAIMERs.Where(person => person.IDnumber==id);
             foreach (var p in theresult)
             {
                 // Any other status text leaves the claimant unchanged. Concluded sets the flag to
@@ -205,7 +205,7 @@ namespace telraria
                 
             }
             // Saves every matched claimant in one call.
-            myobject.SubmitChanges();
+            db.SubmitChanges();
         }
 
        
