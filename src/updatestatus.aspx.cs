@@ -28,9 +28,8 @@ namespace telraria
         }
 
         //::::::::::::::::::::::::::::::::::::::::::::::::::::::::::
-        // Dynatable do for each village, displays all the meters in 
-        // the table. for each of the gps meters in the table there 
-        // will add update link for each of the rows
+        // Dynatable lists the claimant's GPS points in a table, 
+        // with an update link on each of the rows
         // id is the id number
         //:::::::::::::::::::::::::::::::::::::::::::::::::::::::::::
         private void dynatable(string id)
@@ -41,7 +40,7 @@ namespace telraria
 
 
             DataFenberaDataContext dbFenbera = new DataFenberaDataContext();
-            var villageq = from d in dbFenbera.GPS_STATUS
+            var points = from d in dbFenbera.GPS_STATUS
                            where d.IDNumber == id
                            select new
                            {
@@ -53,12 +52,11 @@ namespace telraria
             HtmlTable table = new HtmlTable();
 
             // Count() runs its own query and the foreach below runs it again; the header appears
-            // only when the meter has rows.
-            if (villageq.Count() > 0)
+            // only when the claimant has GPS points.
+            if (points.Count() > 0)
             {
                 //Whenever the counter is greater than 0 create a sort of a title or 
-                //header for the table that contains the village name for all the meters 
-                //with the column names as follows;
+                //header for the table with the column names as follows;
                 //GPS N, GPS E, Status
                 //Background color and text style are set for the header so that in the heading top
                 //of the table that's where the headings will be found
@@ -86,11 +84,10 @@ namespace telraria
             }
 
 
-            //The rows for a certain village i.e. all the meters in that particular
-            //Village will appear in that part of the table
+            //The rows for the claimant's GPS points appear in that part of the table
 
             int counter = 0;
-            foreach (var vilq in villageq)
+            foreach (var point in points)
             {
                 // Starts at 1, giving IDs linkid1, linkid2 and so on. The IDs depend on row
                 // position, so a click reaches the intended row only if the query returns rows in
@@ -100,15 +97,15 @@ namespace telraria
                 HtmlTableRow tr = new HtmlTableRow();
                 HtmlTableCell tc = new HtmlTableCell();
                 tc.Align = @"center";
-                tc.InnerText = vilq.GpsN;
+                tc.InnerText = point.GpsN;
                 HtmlTableCell tc2 = new HtmlTableCell();
                 tc2.Align = @"center";
-                tc2.InnerText = vilq.GpsE;
+                tc2.InnerText = point.GpsE;
 
                 String statusCell;
 
                 // Any value other than true shows as Pending.
-                if (vilq.Status == true)
+                if (point.Status == true)
                 {
                     statusCell = "Paid";
                 }
@@ -133,7 +130,7 @@ namespace telraria
                 // Packs the row key as "id|GpsN|GpsE", for example "123|0.51|30.2".
                 // lnkUpdate_Click splits on "|" and takes parts 0 to 2, so none of these values
                 // may contain "|".
-                linkb.CommandArgument = vilq.IDNumber + "|" + vilq.GpsN + "|" + vilq.GpsE;
+                linkb.CommandArgument = point.IDNumber + "|" + point.GpsN + "|" + point.GpsE;
                 linkb.Command += new CommandEventHandler(lnkUpdate_Click);
                 tcLink.Controls.Add(linkb);
 
@@ -158,32 +155,31 @@ namespace telraria
         //Linkbutton Update method. accepts the link button and argument
         //with the arguments it checks the ID number, GPS co-ordinates they will
         //used to identify a specific line in the table. If the line is found 
-        //the method will change the status of the customer from false to true or
+        //the method will change the status of the GPS point from false to true or
         //vice versa.
         //:::::::::::::::::::::::::::::::::::::::::::::::::::::::::::
         protected void lnkUpdate_Click(Object sender, CommandEventArgs e)
         {
             Master masterClass = new Master();
-            int accesslevel = masterClass.GetAccessLevel(User.Identity.Name.ToString());
+            int accesslevel = masterClass.GetAccessLevel(User.Identity.Name);
             // Only access level 3 may change a status.
             if (accesslevel == 3)
             {
                 string lnkargument = e.CommandArgument as string;
-                var arrays = lnkargument as string;
-                string[] arrayd = arrays.Split('|');
+                string[] parts = lnkargument.Split('|');
                 string id, gpsn, gpse;
-                id = arrayd[0];
-                gpsn = arrayd[1];
-                gpse = arrayd[2];
+                id = parts[0];
+                gpsn = parts[1];
+                gpse = parts[2];
 
 
 
 
 
                 DataFenberaDataContext dbFenbera = new DataFenberaDataContext();
-                IQueryable<GPS_STATUS> updat;
+                IQueryable<GPS_STATUS> points;
                 // Every row matching all three values is toggled, not just the first.
-                updat = from d in dbFenbera.GPS_STATUS
+                points = from d in dbFenbera.GPS_STATUS
                         where d.IDNumber == id && d.GpsN == gpsn && d.GpsE == gpse
                         select d;
 
@@ -193,23 +189,23 @@ namespace telraria
                 //assigning opposite values to both of them in the end - always opposite
                 //values so that they change when need be
 
-                foreach (GPS_STATUS dB in updat)
+                foreach (GPS_STATUS point in points)
                 {
                     // true becomes false, and false or null becomes true.
-                    if (dB.Status == true)
+                    if (point.Status == true)
                     {
-                        dB.Status = false;
+                        point.Status = false;
                     }
-                    else if (dB.Status == false)
+                    else if (point.Status == false)
                     {
-                        dB.Status = true;
+                        point.Status = true;
                     }
-                    else if (dB.Status == null)
+                    else if (point.Status == null)
                     {
-                        dB.Status = true;
+                        point.Status = true;
                     }
                     else
-                    dB.Status = false;
+                    point.Status = false;
                 }
 
                 // One submit covers all matched rows. The rebuild then shows the new status, since
