@@ -15,10 +15,10 @@ namespace telraria
         /// <summary>
         /// Scratch values for cmdsave; each saved row overwrites them before they are read.
         /// </summary>
-        private int txtnum;
+        private int treenumber;
         private bool Cultiv;
         private string ProjectTask = "";
-        private string DropDownProject2 = "";
+        private string TreeProjectTask = "";
 
         #region Page_Init
 
@@ -78,7 +78,7 @@ namespace telraria
 
         #endregion
 
-        #region Method for returing Projects for populating dropdowns
+        #region Method for returning Projects for populating dropdowns
 
         /// <summary>
         /// The DataContext is left open because the query is deferred and only runs when DataBind
@@ -93,7 +93,7 @@ namespace telraria
 
         #endregion
 
-        #region Method for returing Interviewers for populating dropdowns
+        #region Method for returning Interviewers for populating dropdowns
 
         /// <summary>
         /// Same pattern as GetProjectsForDropDown: a deferred query, with the name as both text and
@@ -107,7 +107,7 @@ namespace telraria
 
         #endregion
 
-        #region Method for returing Villages for populating dropdowns
+        #region Method for returning Villages for populating dropdowns
 
         private IQueryable GetVillagesForDropDown()
         {
@@ -117,7 +117,7 @@ namespace telraria
 
         #endregion
 
-        #region Method for returing Trees for populating dropdowns
+        #region Method for returning Trees for populating dropdowns
 
         private IQueryable GetTreesForDropDown()
         {
@@ -282,7 +282,7 @@ namespace telraria
             if (ViewState["TreeTable"] != null)
             {
                 DataTable dt = (DataTable)ViewState["TreeTable"];
-                int rowID = Convert.ToInt32(e.RowIndex);
+                int rowID = e.RowIndex;
                 if (dt.Rows.Count > 1)
                 {
                     // e.RowIndex is the grid row, which equals the table row because the grid is
@@ -375,7 +375,7 @@ namespace telraria
         }
         #endregion
 
-        #region Method for returing Field ownership for populating dropdowns
+        #region Method for returning Field ownership for populating dropdowns
         /// <summary>
         /// Same pattern, but the ownership Title is used as both text and value.
         /// </summary>
@@ -537,7 +537,7 @@ namespace telraria
             if (ViewState["FieldTable"] != null)
             {
                 DataTable dt = (DataTable)ViewState["FieldTable"];
-                int rowID = Convert.ToInt32(e.RowIndex);
+                int rowID = e.RowIndex;
                 if (dt.Rows.Count > 1)
                 {
                     dt.Rows.Remove(dt.Rows[rowID]);
@@ -625,7 +625,7 @@ namespace telraria
         }
         #endregion
 
-        #region Method for returing Crops for populating dropdowns
+        #region Method for returning Crops for populating dropdowns
 
         private IQueryable GetCropsForDropDown()
         {
@@ -775,7 +775,7 @@ namespace telraria
             if (ViewState["CropTable"] != null)
             {
                 DataTable dt = (DataTable)ViewState["CropTable"];
-                int rowID = Convert.ToInt32(e.RowIndex);
+                int rowID = e.RowIndex;
                 if (dt.Rows.Count > 1)
                 {
                     dt.Rows.Remove(dt.Rows[rowID]);
@@ -892,45 +892,45 @@ namespace telraria
             }
         }
 
-        private void SaveClaimer(string id, string FirstName, string MiddeName, string FamilyName, string HHNumber, string Interviewer, bool Supervisor, bool Chief)
+        private void SaveClaimer(string id, string FirstName, string MiddleName, string FamilyName, string HHNumber, string Interviewer, bool Supervisor, bool Chief)
         {
 
             using (DataFenberaDataContext db = new DataFenberaDataContext())
             {
 
-                HHCLAIMER house = new HHCLAIMER();
+                HHCLAIMER claimer = new HHCLAIMER();
                 if (id != null || id != "")
                 {
-                    house.IDnumber = id;
+                    claimer.IDnumber = id;
                 }
                 if (FirstName != null || FirstName != "")
                 {
-                    house.HHFirstName = FirstName;
+                    claimer.HHFirstName = FirstName;
                 }
-                if (MiddeName != null || MiddeName != "")
+                if (MiddleName != null || MiddleName != "")
                 {
-                    house.HHMiddleName = MiddeName;
+                    claimer.HHMiddleName = MiddleName;
                 }
                 if (FamilyName != null || FamilyName != "")
                 {
-                    house.HHFamName = FamilyName;
+                    claimer.HHFamName = FamilyName;
                 }
                 if (HHNumber != null || HHNumber != "")
                 {
-                    house.HHNumber = HHNumber;
+                    claimer.HHNumber = HHNumber;
                 }
                 if (Interviewer != null || Interviewer != "")
                 {
-                    house.Interviewer = Interviewer;
+                    claimer.Interviewer = Interviewer;
                 }
 
-                house.Supervised = Supervisor;
-                house.Chiefed = Chief;
+                claimer.Supervised = Supervisor;
+                claimer.Chiefed = Chief;
                 // Every new claimer starts with AgriCompStatus false.
-                house.AgriCompStatus = false;
+                claimer.AgriCompStatus = false;
 
 
-                db.HHCLAIMERs.InsertOnSubmit(house);
+                db.HHCLAIMERs.InsertOnSubmit(claimer);
                 db.SubmitChanges();
 
             }
@@ -945,44 +945,44 @@ namespace telraria
             using (DataFenberaDataContext db = new DataFenberaDataContext())
             {
 
-                COMP_TREE house = new COMP_TREE();
+                COMP_TREE tree = new COMP_TREE();
                 if (id != null || id != "")
                 {
-                    house.IDnumber = id;
+                    tree.IDnumber = id;
                 }
                 if (treename != null || treename != "")
                 {
-                    house.Tree = treename;
+                    tree.Tree = treename;
                 }
                 // A count of 0 leaves Number at the entity's default.
                 if (Number != 0)
                 {
-                    house.Number = Number;
+                    tree.Number = Number;
                 }
                 if (GpsN != null || GpsN != "")
                 {
-                    house.GpsN = GpsN;
+                    tree.GpsN = GpsN;
                 }
                 else if (GpsN == "")
                 {
-                    house.GpsN = null;
+                    tree.GpsN = null;
                 }
                 if (GpsE != null || GpsE != "")
                 {
-                    house.GpsE = GpsE;
+                    tree.GpsE = GpsE;
                 }
                 else if (GpsE == "")
                 {
-                    house.GpsE = null;
+                    tree.GpsE = null;
                 }
                 // An empty project leaves ProjectTask unset; cmdsave passes "" when the project
                 // choice is "0".
                 if (ProjectTask != "")
                 {
-                    house.ProjectTask = ProjectTask;
+                    tree.ProjectTask = ProjectTask;
                 }
 
-                db.COMP_TREEs.InsertOnSubmit(house);
+                db.COMP_TREEs.InsertOnSubmit(tree);
                 db.SubmitChanges();
 
             }
@@ -1018,50 +1018,50 @@ namespace telraria
 
             using (DataFenberaDataContext db = new DataFenberaDataContext())
             {
-                COMP_FIELD house = new COMP_FIELD();
+                COMP_FIELD field = new COMP_FIELD();
                 if (id != null || id != "")
                 {
-                    house.IDnumber = id;
+                    field.IDnumber = id;
                 }
                 if (FieldCode != null || FieldCode != "")
                 {
-                    house.FieldCode = FieldCode;
+                    field.FieldCode = FieldCode;
                 }
                 if (Ownership != null || Ownership != "")
                 {
-                    house.Ownership = Ownership;
+                    field.Ownership = Ownership;
                 }
                 // A dimension of 0 leaves Dimension at the entity's default.
-                if (dimension != 0 || dimension != 0.0)
+                if (dimension != 0.0)
                 {
-                    house.Dimension = dimension;
+                    field.Dimension = dimension;
                 }
 
-                house.Cultiv = Cultiv;
+                field.Cultiv = Cultiv;
 
                 if (GpsN != null || GpsN != "")
                 {
-                    house.GpsN = GpsN;
+                    field.GpsN = GpsN;
                 }
                 else if (GpsN == "")
                 {
-                    house.GpsN = null;
+                    field.GpsN = null;
                 }
                 if (GpsE != null || GpsE != "")
                 {
-                    house.GpsE = GpsE;
+                    field.GpsE = GpsE;
                 }
                 else if (GpsE == "")
                 {
-                    house.GpsE = null;
+                    field.GpsE = null;
                 }
                 if (ProjectTask != "")
                 {
-                    house.ProjectTask = ProjectTask;
+                    field.ProjectTask = ProjectTask;
                 }
 
 
-                db.COMP_FIELDs.InsertOnSubmit(house);
+                db.COMP_FIELDs.InsertOnSubmit(field);
                 db.SubmitChanges();
 
             }
@@ -1077,24 +1077,24 @@ namespace telraria
             using (DataFenberaDataContext db = new DataFenberaDataContext())
             {
 
-                COMP_CROP house = new COMP_CROP();
+                COMP_CROP crop = new COMP_CROP();
                 if (id != null || id != "")
                 {
-                    house.IDnumber = id;
+                    crop.IDnumber = id;
                 }
                 if (FieldCode != null || FieldCode != "")
                 {
-                    house.FieldCode = FieldCode;
+                    crop.FieldCode = FieldCode;
                 }
                 if (cropname != null || cropname != "")
                 {
-                    house.Crop = cropname;
+                    crop.Crop = cropname;
                 }
                 // The values "0" and "none" mark an empty crop slot, and no row is inserted for
                 // them. A field can therefore have anywhere from zero to four crops.
                 if (cropname != "0" && cropname != "none")
                 {
-                    db.COMP_CROPs.InsertOnSubmit(house);
+                    db.COMP_CROPs.InsertOnSubmit(crop);
                     db.SubmitChanges();
                 }
 
@@ -1107,31 +1107,31 @@ namespace telraria
             using (DataFenberaDataContext db = new DataFenberaDataContext())
             {
 
-                FURTHER_INFO house = new FURTHER_INFO();
+                FURTHER_INFO info = new FURTHER_INFO();
 
                 if (id != null || id != "")
                 {
-                    house.IDnumber = id;
+                    info.IDnumber = id;
                 }
 
-                house.FTunresearched = unresearched;
+                info.FTunresearched = unresearched;
 
                 if (Location != null || Location != "")
                 {
-                    house.Location = Location;
+                    info.Location = Location;
                 }
                 if (Respcomm != null || Respcomm != "")
                 {
-                    house.RespComm = Respcomm;
+                    info.RespComm = Respcomm;
                 }
                 if (Fieldcomm != null || Fieldcomm != "")
                 {
-                    house.FieldComm = Fieldcomm;
+                    info.FieldComm = Fieldcomm;
                 }
 
 
 
-                db.FURTHER_INFOs.InsertOnSubmit(house);
+                db.FURTHER_INFOs.InsertOnSubmit(info);
                 db.SubmitChanges();
 
             }
@@ -1144,7 +1144,7 @@ namespace telraria
         protected void cmdsave_Click(object sender, EventArgs e)
         {
             var m = new Master();
-            var acl = m.GetAccessLevel(User.Identity.Name.ToString());
+            var acl = m.GetAccessLevel(User.Identity.Name);
 
             // Only users whose access level is above 0 may save; everyone else gets an alert and
             // no data is touched.
@@ -1184,7 +1184,7 @@ namespace telraria
                             {
                                 // Reset for every row, so an empty count gives 0 instead of
                                 // keeping the previous row's number.
-                                txtnum = 0;
+                                treenumber = 0;
                                 // ItemArray is read by position, so the column order set in
                                 // TreeFirstGridViewRow must stay as it is: tree at 1, productive
                                 // count at 2, north at 3, east at 4, project at 5.
@@ -1194,7 +1194,7 @@ namespace telraria
                                 {
                                     // The count was checked to be a whole number before the save;
                                     // empty text keeps 0, which SaveTree takes as no count.
-                                    txtnum = int.Parse(txtno);
+                                    treenumber = int.Parse(txtno);
                                 }
                                 String txtgpsn = row.ItemArray[3] as string;
                                 String txtgpse = row.ItemArray[4] as string;
@@ -1204,15 +1204,15 @@ namespace telraria
                                 // leaves ProjectTask unset.
                                 if (ProjectT == "0")
                                 {
-                                    DropDownProject2 = "";
+                                    TreeProjectTask = "";
                                 }
                                 else
                                 {
-                                    DropDownProject2 = ProjectT;
+                                    TreeProjectTask = ProjectT;
                                 }
                                 //save
 
-                                SaveTree(txtid.Text, treename, txtnum, txtgpsn, txtgpse, DropDownProject2);
+                                SaveTree(txtid.Text, treename, treenumber, txtgpsn, txtgpse, TreeProjectTask);
 
                             }
                         }
