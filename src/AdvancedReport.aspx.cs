@@ -123,12 +123,12 @@ namespace telraria
                     cell_amount.InnerText = total_trees_and_fields + "$";
                     HtmlTableCell cell_more = new HtmlTableCell();
                     //more details
-                    LinkButton lnkEmployeeWhole = new LinkButton();
-                    lnkEmployeeWhole.ID = "id" + p.IDnumber;
-                    lnkEmployeeWhole.Text = "more details";
-                    lnkEmployeeWhole.CommandArgument = p.IDnumber + "" ;
-                    lnkEmployeeWhole.Command += new CommandEventHandler(lnkEmployeeWhole_Click);
-                    cell_more.Controls.Add(lnkEmployeeWhole);
+                    LinkButton lnkDetails = new LinkButton();
+                    lnkDetails.ID = "id" + p.IDnumber;
+                    lnkDetails.Text = "more details";
+                    lnkDetails.CommandArgument = p.IDnumber + "" ;
+                    lnkDetails.Command += new CommandEventHandler(lnkDetails_Click);
+                    cell_more.Controls.Add(lnkDetails);
 
                     htmlRow.Controls.Add(cell_fullname1);
                     htmlRow.Controls.Add(cell_idnumber1);
@@ -180,7 +180,7 @@ namespace telraria
             }
         }
 
-        protected void lnkEmployeeWhole_Click(object sender, CommandEventArgs e)
+        protected void lnkDetails_Click(object sender, CommandEventArgs e)
         {
 
             // Get the "Command" property (contains the ID of the selected entity)

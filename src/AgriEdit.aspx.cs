@@ -196,9 +196,9 @@ namespace telraria
         protected void btnDelete_Click(object sender, EventArgs e)
         {
             Master m = new Master();
-            int k = m.GetAccessLevel(User.Identity.Name.ToString());
+            int accesslevel = m.GetAccessLevel(User.Identity.Name);
 
-            if (k == 3)
+            if (accesslevel == 3)
             {
                 this.deleteid(idtxt.Text);
             }
@@ -488,8 +488,8 @@ namespace telraria
                             {
                                 count++;
                                 double price = Convert.ToInt32(m.getTreePrice(tree.Tree));
-                                double total11 = tree.Number * price;
-                                total += total11;
+                                double treetotal = tree.Number * price;
+                                total += treetotal;
 
                                 string ptask = tree.ProjectTask;
 
@@ -528,7 +528,7 @@ namespace telraria
                                 cell16.InnerText = "" + price;
 
                                 HtmlTableCell cell17 = new HtmlTableCell();
-                                cell17.InnerText = "" + total11;
+                                cell17.InnerText = "" + treetotal;
 
                                 row2.Controls.Add(cell11);
                                 row2.Controls.Add(cell12);
@@ -576,9 +576,9 @@ namespace telraria
         protected void addtrees_Click(object sender, EventArgs e)
         {
             Master m = new Master();
-            int k = m.GetAccessLevel(User.Identity.Name.ToString());
+            int accesslevel = m.GetAccessLevel(User.Identity.Name);
 
-            if (k > 0)
+            if (accesslevel > 0)
             {
                 pnldynafield.Controls.Clear();
 
@@ -593,9 +593,9 @@ namespace telraria
         protected void single_delete_Click(object sender, CommandEventArgs e)
         {
             Master m = new Master();
-            int k = m.GetAccessLevel(User.Identity.Name.ToString());
+            int accesslevel = m.GetAccessLevel(User.Identity.Name);
             
-            if (k > 0)
+            if (accesslevel > 0)
             {
                 using (DataFenberaDataContext db = new DataFenberaDataContext())
                 {
@@ -616,17 +616,17 @@ namespace telraria
                     }
                     
                     //delete gps_status
-                    var check1 = from x in db.COMP_FIELDs
+                    var fieldsatpoint = from x in db.COMP_FIELDs
                                  where x.GpsN == gpsn
                                  where x.GpsE == gpse
                                  select x;
 
-                    var check2 = from x in db.COMP_TREEs
+                    var treesatpoint = from x in db.COMP_TREEs
                                  where x.GpsN == gpsn
                                  where x.GpsE == gpse
                                  select x;
 
-                    if (check1.Count() + check2.Count() == 1)
+                    if (fieldsatpoint.Count() + treesatpoint.Count() == 1)
                     {
                         var gps_delete = from x in db.GPS_STATUS
                                          where x.GpsN == gpsn
@@ -746,9 +746,9 @@ namespace telraria
                                 tb.Controls.Add(r1);
 
                                 //Get crops cultivated
-                                var crop = from Lecrop in db.COMP_CROPs
-                                           where Lecrop.FieldCode == j.FieldCode
-                                           select new { Lecrop.Crop };
+                                var crops = from thecrop in db.COMP_CROPs
+                                           where thecrop.FieldCode == j.FieldCode
+                                           select new { thecrop.Crop };
 
                                 HtmlTableRow row3 = new HtmlTableRow();
                                 HtmlTableCell cel = new HtmlTableCell();
@@ -774,20 +774,20 @@ namespace telraria
                                 row3.Controls.Add(cel);
                                 tb.Controls.Add(row3);
 
-                                foreach (var cr in crop)
+                                foreach (var cr in crops)
                                 {
                                     //loop through crops
-                                    double a = Convert.ToInt32(m.getCropPrice(cr.Crop));
-                                    double b = j.Dimension * a;
-                                    totalf = totalf + b;
+                                    double cropprice = Convert.ToInt32(m.getCropPrice(cr.Crop));
+                                    double croptotal = j.Dimension * cropprice;
+                                    totalf = totalf + croptotal;
 
                                     HtmlTableRow rc1 = new HtmlTableRow();
                                     HtmlTableCell rc2 = new HtmlTableCell();
                                     HtmlTableCell rc3 = new HtmlTableCell();
                                     HtmlTableCell rc4 = new HtmlTableCell();
                                     rc2.InnerText = cr.Crop;
-                                    rc3.InnerText = "" + a + "FC";
-                                    rc4.InnerText = "" + b + "FC";
+                                    rc3.InnerText = "" + cropprice + "FC";
+                                    rc4.InnerText = "" + croptotal + "FC";
 
                                     rc1.Controls.Add(rc2);
                                     rc1.Controls.Add(rc3);
@@ -823,9 +823,9 @@ namespace telraria
         protected void addfields_Click(object sender, EventArgs e)
         {
             Master m = new Master();
-            int k = m.GetAccessLevel(User.Identity.Name.ToString());
+            int accesslevel = m.GetAccessLevel(User.Identity.Name);
 
-            if (k > 0)
+            if (accesslevel > 0)
             {
                 pnldynatree.Controls.Clear();
 
@@ -840,9 +840,9 @@ namespace telraria
         protected void single_field_delete_Click(object sender, CommandEventArgs e)
         {
             Master m = new Master();
-            int k = m.GetAccessLevel(User.Identity.Name.ToString());
+            int accesslevel = m.GetAccessLevel(User.Identity.Name);
 
-            if (k > 0)
+            if (accesslevel > 0)
             {
                 using (DataFenberaDataContext db = new DataFenberaDataContext())
                 {
@@ -873,18 +873,18 @@ namespace telraria
                     }
 
                     //delete gps_status
-                    var check11 = from x in db.COMP_FIELDs
+                    var fieldsatpoint = from x in db.COMP_FIELDs
                                   where x.GpsN == gpsn
                                   where x.GpsE == gpse
                                   select x;
 
-                    var check22 = from x in db.COMP_TREEs
+                    var treesatpoint = from x in db.COMP_TREEs
                                   where x.GpsN == gpsn
                                   where x.GpsE == gpse
                                   select x;
 
 
-                    if (check11.Count() + check22.Count() == 1)
+                    if (fieldsatpoint.Count() + treesatpoint.Count() == 1)
                     {
 
                         var gps_delete = from x in db.GPS_STATUS
@@ -949,7 +949,7 @@ namespace telraria
         {
             lblpersonalinfo.Text = "";
 
-            string village, hhhead, FirstName, MiddeName, FamilyName, Interviewer;
+            string village, hhhead, FirstName, MiddleName, FamilyName, Interviewer;
             DateTime date;
 
             village = Request["DropDownVillage"];
@@ -961,7 +961,7 @@ namespace telraria
             }
 
             FirstName = Request["txtFirstName"];
-            MiddeName = Request["txtMidname"];
+            MiddleName = Request["txtMidname"];
             FamilyName = Request["txtFamname"];
             Interviewer = Request["DropDownInterviewer"];
             bool Supervisor = false;
@@ -998,7 +998,7 @@ namespace telraria
                         }
                     }
 
-                    Update(village, hhnumber, hhhead, date, id, FirstName, MiddeName, FamilyName, Interviewer, Supervisor, Chief);
+                    Update(village, hhnumber, hhhead, date, id, FirstName, MiddleName, FamilyName, Interviewer, Supervisor, Chief);
                 }
                 else
                 {
@@ -1017,13 +1017,13 @@ namespace telraria
                             }
                         }
 
-                        Update(village, hhnumber, hhhead, date, id, FirstName, MiddeName, FamilyName, Interviewer, Supervisor, Chief);
+                        Update(village, hhnumber, hhhead, date, id, FirstName, MiddleName, FamilyName, Interviewer, Supervisor, Chief);
                     }
                 }
             }
         }
 
-        private void Update(string village, string hhnumber, string hhhead, DateTime date, string id, string FirstName, string MiddeName, string FamilyName, string Interviewer, bool Supervisor, bool Chief)
+        private void Update(string village, string hhnumber, string hhhead, DateTime date, string id, string FirstName, string MiddleName, string FamilyName, string Interviewer, bool Supervisor, bool Chief)
         {
             Master m = new Master();
 
@@ -1062,9 +1062,9 @@ namespace telraria
                         i.HHFirstName = FirstName;
                     }
 
-                    if (i.HHMiddleName != MiddeName)
+                    if (i.HHMiddleName != MiddleName)
                     {
-                        i.HHMiddleName = MiddeName;
+                        i.HHMiddleName = MiddleName;
                     }
 
                     if (!i.HHFamName.Equals(FamilyName))
@@ -1102,7 +1102,7 @@ namespace telraria
             }
         }
 
-        private void SaveClaimer(string id, string FirstName, string MiddeName, string FamilyName, string HHNumber, string Interviewer, bool Supervisor, bool Chief)
+        private void SaveClaimer(string id, string FirstName, string MiddleName, string FamilyName, string HHNumber, string Interviewer, bool Supervisor, bool Chief)
         {
             using (DataFenberaDataContext db = new DataFenberaDataContext())
             {
@@ -1118,9 +1118,9 @@ namespace telraria
                     kh.HHFirstName = FirstName;
                 }
 
-                if (MiddeName != null || MiddeName != "")
+                if (MiddleName != null || MiddleName != "")
                 {
-                    kh.HHMiddleName = MiddeName;
+                    kh.HHMiddleName = MiddleName;
                 }
 
                 if (FamilyName != null || FamilyName != "")

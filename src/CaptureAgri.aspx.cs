@@ -105,11 +105,11 @@ namespace telraria
            string village = Request["DropDownVillage"];
            string hhn = Request["txthhnumber"];
            string hhhead = Request["txthead"];
-           DateTime hherview;
+           DateTime interviewdate;
            Master m = new Master();
            // Nothing is saved unless the date and every tree and field row can be, since each row
            // commits on its own.
-           if (!DateTime.TryParse(this.txtinterviewdate.Text, out hherview)
+           if (!DateTime.TryParse(this.txtinterviewdate.Text, out interviewdate)
                || (Request["notree"] == null && !m.PostedRowsValid(Request, true))
                || (Request["nofield"] == null && !m.PostedRowsValid(Request, false)))
            {
@@ -117,7 +117,7 @@ namespace telraria
                Label1.Text = "Please enter the interview date, a whole number of trees for each tree and a dimension for each field, without commas";
                return;
            }
-           SaveHousehold(village, hhn, hhhead, hherview);
+           SaveHousehold(village, hhn, hhhead, interviewdate);
 
            string id = Request["txtid"];
            string HHfname = Request["txtFirstName"];
@@ -130,11 +130,11 @@ namespace telraria
            SaveClaimer(id, HHfname, HHmname, HHfamname, hhn, HHInterviewer, HHsupervisor, HHChef);
 
            string[] TreeNames;
-           string[] TreeDetails; string[] tgpsn, tgpse, tprojects;
+           string[] TreeNumbers; string[] tgpsn, tgpse, tprojects;
            if (Request["notree"] == null)
            {
                TreeNames = Request["trees1"].Split(',');
-               TreeDetails = Request["numtrees1"].Split(',');
+               TreeNumbers = Request["numtrees1"].Split(',');
                tgpsn = Request["TgpsN1"].Split(',');
                tgpse = Request["TgpsE1"].Split(',');
                tprojects = Request["Tproject1"].Split(',');
@@ -143,7 +143,7 @@ namespace telraria
                {
                    string val = tprojects[i];
                    if (val.Equals("0")) { val = ""; }
-                   this.SaveTree(id, TreeNames[i], Convert.ToInt32(TreeDetails[i]), tgpsn[i], tgpse[i], val);
+                   this.SaveTree(id, TreeNames[i], Convert.ToInt32(TreeNumbers[i]), tgpsn[i], tgpse[i], val);
                }
            }
 
@@ -214,20 +214,20 @@ namespace telraria
        {
            string[] id = args.Split('|');
            telraria.Master fenbera = new Master();
-           bool blo1 = fenbera.isinHHCLAIMER(id[0]);
-           bool blo2 = fenbera.isinHOUSEHOLD(id[1]);
+           bool idfound = fenbera.isinHHCLAIMER(id[0]);
+           bool hhfound = fenbera.isinHOUSEHOLD(id[1]);
 
-           if (blo1 == true)
+           if (idfound == true)
            {
-               if (blo2 == true) { return "both"; }
+               if (hhfound == true) { return "both"; }
            }
-           if (blo1 == true && blo2 == false)
+           if (idfound == true && hhfound == false)
            {
                return "id";
            }
-           if (blo1 == false)
+           if (idfound == false)
            {
-               if (blo2 == true)
+               if (hhfound == true)
                {
                    return "hh";
                }
@@ -251,14 +251,14 @@ namespace telraria
 
            }
        }
-       private void SaveClaimer(string id, string FirstName, string MiddeName, string FamilyName, string HHNumber, string Interviewer, bool Supervisor, bool Chief)
+       private void SaveClaimer(string id, string FirstName, string MiddleName, string FamilyName, string HHNumber, string Interviewer, bool Supervisor, bool Chief)
        {
            using (DataFenberaDataContext fenbera = new DataFenberaDataContext())
            {
                HHCLAIMER claim = new HHCLAIMER();
                if (id != null || id != "") { claim.IDnumber = id; }
                if (FirstName != null || FirstName != "") { claim.HHFirstName = FirstName; }
-               if (MiddeName != null || MiddeName != "") { claim.HHMiddleName = MiddeName; }
+               if (MiddleName != null || MiddleName != "") { claim.HHMiddleName = MiddleName; }
                if (FamilyName != null || FamilyName != "") { claim.HHFamName = FamilyName; }
                if (HHNumber != null || HHNumber != "") { claim.HHNumber = HHNumber; }
                if (Interviewer != null || Interviewer != "") { claim.Interviewer = Interviewer; }
@@ -325,7 +325,7 @@ namespace telraria
                if (FieldCode != null || FieldCode != "") { field.FieldCode = FieldCode; }
                if (Ownership != null || Ownership != "") { field.Ownership = Ownership; }
 
-               if (dimension != 0 || dimension != 0.0) { field.Dimension = dimension; }
+               if (dimension != 0.0) { field.Dimension = dimension; }
                field.Cultiv = Cultiv;
                if (GpsN != null || GpsN != "")
                {

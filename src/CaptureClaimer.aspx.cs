@@ -59,19 +59,19 @@ namespace telraria
             
             string[] id = args.Split('|');
             Master fenbera = new Master();
-            bool blo1 = fenbera.isinHHCLAIMER(id[0]);
-            bool blo2 = fenbera.isinHOUSEHOLD(id[1]);
+            bool idfound = fenbera.isinHHCLAIMER(id[0]);
+            bool hhfound = fenbera.isinHOUSEHOLD(id[1]);
             
-            if (blo1 == true)
+            if (idfound == true)
             {
-                if (blo2 == true) { return "both"; }
+                if (hhfound == true) { return "both"; }
             }
-            if (blo1 == true && blo2 == false)
+            if (idfound == true && hhfound == false)
             {
                 return "id";
             }
-            if(blo1==false){
-                if (blo2 == true)
+            if(idfound==false){
+                if (hhfound == true)
                 {
                     return "hh";
                 }
@@ -85,8 +85,8 @@ namespace telraria
             string village = Request["DropDownVillage"];
             string hhn = Request["txthhnumber"];
             string hhhead = Request["txthead"];
-            DateTime hherview;
-            if (!DateTime.TryParse(this.txtinterviewdate.Text, out hherview))
+            DateTime interviewdate;
+            if (!DateTime.TryParse(this.txtinterviewdate.Text, out interviewdate))
             {
                 Label1.ForeColor = System.Drawing.Color.Red;
                 Label1.Text = "Please enter the interview date (mm/dd/yyyy)";
@@ -100,7 +100,7 @@ namespace telraria
                 Label1.Text = "Only a jpg/jpeg photo smaller than 3MB can be saved";
                 return;
             }
-            SaveHousehold(village, hhn, hhhead, hherview);
+            SaveHousehold(village, hhn, hhhead, interviewdate);
 
             string id = Request["txtid"];
             string HHfname = Request["txtFirstName"];
@@ -157,14 +157,14 @@ namespace telraria
 
             }
         }
-        private void SaveClaimer(string id,string FirstName, string MiddeName, string FamilyName, string HHNumber,string Interviewer, bool Supervisor, bool Chief)
+        private void SaveClaimer(string id,string FirstName, string MiddleName, string FamilyName, string HHNumber,string Interviewer, bool Supervisor, bool Chief)
         {
             using (DataFenberaDataContext fenbera = new DataFenberaDataContext())
             {
                 HHCLAIMER claim = new HHCLAIMER();
                 if (id != null || id != "") { claim.IDnumber = id; }
                 if(FirstName!=null || FirstName!=""){claim.HHFirstName=FirstName;}
-                if(MiddeName!=null || MiddeName!=""){claim.HHMiddleName=MiddeName;}
+                if(MiddleName!=null || MiddleName!=""){claim.HHMiddleName=MiddleName;}
                 if(FamilyName!=null || FamilyName!=""){claim.HHFamName=FamilyName;}
                 if (HHNumber != null || HHNumber != "") { claim.HHNumber = HHNumber; }
                 if(Interviewer!=null || Interviewer!=""){claim.Interviewer=Interviewer;}

@@ -106,8 +106,8 @@ namespace telraria
                     Button1.Visible = true;
                     hhn = m.GetHHnumber(idtxt.Text);
                     lblInfoPhoto.Text = "";
-                    string imaganame = Server.MapPath("~/Photos/" + hhn + "_thumb.jpg");
-                    if (System.IO.File.Exists(imaganame))
+                    string imagename = Server.MapPath("~/Photos/" + hhn + "_thumb.jpg");
+                    if (System.IO.File.Exists(imagename))
                     {
                         lblInfoPhoto.Text += "<br/>";
                         lblInfoPhoto.Text += "<table>";
@@ -150,7 +150,7 @@ namespace telraria
         protected void Button1_Click(object sender, EventArgs e)
         {
             Master m = new Master();
-            int accesslvl = m.GetAccessLevel(User.Identity.Name.ToString());
+            int accesslvl = m.GetAccessLevel(User.Identity.Name);
             if (accesslvl > 0)
             {
                 string id = hiddenid.Text;
@@ -336,7 +336,7 @@ namespace telraria
                     cf.Ownership = Ownership;
                 }
 
-                if (dimension != 0.0 || dimension != 0.0){
+                if (dimension != 0.0){
                     cf.Dimension = dimension;
                 }
 

@@ -31,7 +31,7 @@ namespace telraria
                          select new { v.Title };
             foreach (var oItem in oQuery)
             {
-                list += oItem.Title + "|"; ;
+                list += oItem.Title + "|";
             }
             return list;
         }
@@ -43,7 +43,7 @@ namespace telraria
                          select new { v.Name };
             foreach (var oItem in oQuery)
             {
-                list += oItem.Name + "|"; ;
+                list += oItem.Name + "|";
             }
             return list;
         }
@@ -55,7 +55,7 @@ namespace telraria
                          select new { v.Name };
             foreach (var oItem in oQuery)
             {
-                list += oItem.Name + "|"; ;
+                list += oItem.Name + "|";
             }
             return list;
         }
@@ -67,7 +67,7 @@ namespace telraria
                          select new { v.Name };
             foreach (var oItem in oQuery)
             {
-                list += oItem.Name + "|"; ;
+                list += oItem.Name + "|";
             }
             return list;
         }
@@ -75,7 +75,7 @@ namespace telraria
         protected void Button1_Click(object sender, EventArgs e)
         {
             Master m = new Master();
-            int rights = m.GetAccessLevel(((string)(User.Identity.Name.ToString())));
+            int rights = m.GetAccessLevel(User.Identity.Name);
             if (rights > 0)
             {
                 string id = Request.QueryString["id"];
@@ -195,8 +195,8 @@ namespace telraria
             String FieldCode = randomNo.Next(0, 999999999) + "";
             DataFenberaDataContext DB = new DataFenberaDataContext();
 
-            bool feeds = DB.COMP_FIELDs.Any(x => (x.FieldCode == FieldCode));
-            if (feeds)
+            bool exists = DB.COMP_FIELDs.Any(x => (x.FieldCode == FieldCode));
+            if (exists)
             {
                 return GetUniqueFieldCode();
             }

@@ -42,9 +42,9 @@ namespace telraria
             Master ms = new Master();
             //authenticate
 
-            int pass = ms.GetAccessLevel(User.Identity.Name.ToString());
+            int accesslevel = ms.GetAccessLevel(User.Identity.Name);
             // Creating a PDF needs an access level above 1. Updating status needs exactly 3.
-            if (pass > 1)
+            if (accesslevel > 1)
             {
                 cmddownload.Visible = false;
                 String filename =ms.Createpdf(txtId.Text);
@@ -65,7 +65,7 @@ namespace telraria
             cmddownload.Visible = true;
             Master ms = new Master();
             //authenticate
-            int rights = ms.GetAccessLevel(User.Identity.Name.ToString());
+            int rights = ms.GetAccessLevel(User.Identity.Name);
             // Only level 3 may change a claim's status.
             if (rights == 3)
             {

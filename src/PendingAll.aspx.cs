@@ -59,7 +59,7 @@ namespace telraria
                 lblView.Text = "<b><u>Pending compensation</u></b><br /><br />";
                 HtmlTable tb = new HtmlTable();
                 double total = 0;
-                double average = 0;
+                double rate = 0;
                 double number = 0;
                 double price=0;
                 HtmlTableRow tbr = new HtmlTableRow();
@@ -80,9 +80,9 @@ namespace telraria
                 tbr.Controls.Add(tch);
                 tbr.Controls.Add(tth);
                 tbr.Controls.Add(thd);
-                // The header, each data row and the total row all use the same average check. That
+                // The header, each data row and the total row all use the same rate check. That
                 // way the USD column appears in all of them or in none.
-                if(average!=0)
+                if(rate!=0)
                     tbr.Controls.Add(tl0);
                 tb.Controls.Add(tbr);
                 Master ms4 = new Master();
@@ -98,7 +98,7 @@ namespace telraria
                      // ID. For example, 1200 + 800 gives 2000 FC.
                      price = ms4.GetTreesPrice(hhc.theid,"")+ms4.GetFieldsPrice(hhc.theid,"");
                        
-                       number=Math.Round((double)(price/average),2);
+                       number=Math.Round(price/rate,2);
 
 
                         total += price;
@@ -123,21 +123,21 @@ namespace telraria
                         tbr1.Controls.Add(tch1);
                         tbr1.Controls.Add(tth1);
                         tbr1.Controls.Add(thd1);
-                        if (average != 0)
+                        if (rate != 0)
                             tbr1.Controls.Add(tl01);
                         HtmlTableCell tmore1 = new HtmlTableCell();
-                        LinkButton lnkEmployeeWhole = new LinkButton();
-                        lnkEmployeeWhole.ID = "id" + hhc.theid;
-                        lnkEmployeeWhole.Text = "more details";
-                        lnkEmployeeWhole.CommandArgument = hhc.theid;
-                        lnkEmployeeWhole.Command += new CommandEventHandler(lnkEmployeeWhole_Click);
-                        tmore1.Controls.Add(lnkEmployeeWhole);
+                        LinkButton lnkDetails = new LinkButton();
+                        lnkDetails.ID = "id" + hhc.theid;
+                        lnkDetails.Text = "more details";
+                        lnkDetails.CommandArgument = hhc.theid;
+                        lnkDetails.Command += new CommandEventHandler(lnkDetails_Click);
+                        tmore1.Controls.Add(lnkDetails);
                         tbr1.Controls.Add(tmore1);
                         tb.Controls.Add(tbr1);
                         if (count0 == 1) count0 = -1;
                     
                 }
-                double total2=Math.Round(total/average, 2);
+                double total2=Math.Round(total/rate, 2);
                 HtmlTableRow tbr2 = new HtmlTableRow();
                 tbr2.Align = "center";
                 tbr2.BgColor = "#D1DDF1";
@@ -153,11 +153,11 @@ namespace telraria
                 t2th.InnerText = total+"FC";
                 HtmlTableCell t2hd = new HtmlTableCell();
                 t2hd.Align = "center";
-                if (average != 0)
+                if (rate != 0)
                     t2hd.InnerText = total2 + "$";
                 tbr2.Controls.Add(t2l);
                 tbr2.Controls.Add(t2th);
-                if (average != 0)
+                if (rate != 0)
                     tbr2.Controls.Add(t2hd);
                 tb.Controls.Add(tbr2);
                 pnlDynamic.Controls.Add(tb);
@@ -168,7 +168,7 @@ namespace telraria
                     "No record found";
         }
 
-        protected void lnkEmployeeWhole_Click(object sender, CommandEventArgs e)
+        protected void lnkDetails_Click(object sender, CommandEventArgs e)
         {
             // CommandArgument becomes the id query value; proj is always sent empty.
             Response.Redirect("View.aspx?id=" + e.CommandArgument+"&proj=");

@@ -67,8 +67,8 @@ namespace telraria
     {
         //folder that contains the upload images
         const String UPLOAD_PATH = "~/Photos";
-        String NAME_AND_PATH_TO_SAVE_TO = "~/Photos/" + "" + "" + "" + "" + "" + Id;
-        String NAME_AND_PATH_TO_SAVE_TO_THUMB = "~/Photos/" + "" + "" + "" + "" + "" + Id + "_thumb"; ;
+        String NAME_AND_PATH_TO_SAVE_TO = "~/Photos/" + Id;
+        String NAME_AND_PATH_TO_SAVE_TO_THUMB = "~/Photos/" + Id + "_thumb";
 
         Boolean folderExists = System.IO.Directory.Exists(HttpContext.Current.Server.MapPath(UPLOAD_PATH));
         //if folder not exists, creates a new one

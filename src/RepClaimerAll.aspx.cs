@@ -48,10 +48,10 @@ namespace telraria
             cmddownload.Visible = true;
             Master m = new Master();
 
-            int i = m.GetAccessLevel(User.Identity.Name.ToString());
+            int accesslevel = m.GetAccessLevel(User.Identity.Name);
 
 
-            if (i > 1)
+            if (accesslevel > 1)
             {
                 cmddownload.Visible = false;
         var file = m.Createpdf(txtId.Text);
@@ -67,7 +67,7 @@ namespace telraria
             protected void updateGPSstatus_Click(object sender, EventArgs e)
             {
                 Master m = new Master();
-                int accessLevel = m.GetAccessLevel(User.Identity.Name.ToString());
+                int accessLevel = m.GetAccessLevel(User.Identity.Name);
 
                 if (accessLevel == 3)
                 {

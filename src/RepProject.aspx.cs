@@ -86,12 +86,12 @@ namespace telraria
                         addcell(htmlRow, Math.Round(tree_and_fields_price / rate, 2) + "$").Align = "center";
                     }
                     //more details
-                    LinkButton lnkEmployeeWhole = new LinkButton();
-                    lnkEmployeeWhole.ID = "id" + p.IDnumber;
-                    lnkEmployeeWhole.Text = "more details";
-                    lnkEmployeeWhole.CommandArgument = p.IDnumber + "|" + project;
-                    lnkEmployeeWhole.Command += new CommandEventHandler(lnkEmployeeWhole_Click);
-                    addcell(htmlRow, "").Controls.Add(lnkEmployeeWhole);
+                    LinkButton lnkDetails = new LinkButton();
+                    lnkDetails.ID = "id" + p.IDnumber;
+                    lnkDetails.Text = "more details";
+                    lnkDetails.CommandArgument = p.IDnumber + "|" + project;
+                    lnkDetails.Command += new CommandEventHandler(lnkDetails_Click);
+                    addcell(htmlRow, "").Controls.Add(lnkDetails);
                     htmlTable.Controls.Add(htmlRow);
                 }
                 HtmlTableRow htmlRow_footer = new HtmlTableRow();
@@ -124,7 +124,7 @@ namespace telraria
             return cell;
         }
 
-        protected void lnkEmployeeWhole_Click(object sender, CommandEventArgs e)
+        protected void lnkDetails_Click(object sender, CommandEventArgs e)
         {
 
             // Get the "Command" property (contains the ID of the selected entity and the project)

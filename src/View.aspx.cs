@@ -59,14 +59,14 @@ namespace telraria
             }
 
             Master masterClass = new Master();
-            int accesslevel = masterClass.GetAccessLevel(User.Identity.Name.ToString());
+            int accesslevel = masterClass.GetAccessLevel(User.Identity.Name);
             // Levels above 1 may download. The button is hidden once the link has been produced.
             if (accesslevel > 1) //1 is for users and users do not have
                 //download privileges
             {
                 cmddownload.Visible = false;
                 var outpdf2 = masterClass.Createpdf(txtId.Text);
-                lbldownload.Text = "<a href=\"PDFs/" + HttpUtility.HtmlAttributeEncode(outpdf2.ToString()) + "\" target=\"_blank\">Download/View Pdf</a>";
+                lbldownload.Text = "<a href=\"PDFs/" + HttpUtility.HtmlAttributeEncode(outpdf2) + "\" target=\"_blank\">Download/View Pdf</a>";
             }
             else
             {
@@ -80,7 +80,7 @@ namespace telraria
             cmddownload.Visible = true;
 
             Master masterClass = new Master();
-            int accesslevel = masterClass.GetAccessLevel(User.Identity.Name.ToString());
+            int accesslevel = masterClass.GetAccessLevel(User.Identity.Name);
 
             if (accesslevel == 3)
             {              
